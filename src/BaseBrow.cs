@@ -217,7 +217,7 @@ namespace ObdaLin.Controls
 			//**增加转换功能
 			if (! DesignMode)
 			{
-				ObdaLin.ClientLibrary.Client.InitFormControls(this);
+				Client.InitFormControls(this);
 				dataBrow.DBMove(LoadMethod);
 			}
 		}

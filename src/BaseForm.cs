@@ -218,7 +218,7 @@ namespace ObdaLin.Controls
 			//**增加转换功能
 			if (! DesignMode)
 			{
-				ObdaLin.ClientLibrary.Client.InitFormControls(this);
+				Client.InitFormControls(this);
 				//**加入系统菜单
 				//** 设计时不执行，必需的功能
 				this.AddMenuItem();

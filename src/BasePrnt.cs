@@ -16,7 +16,7 @@ namespace ObdaLin.Controls
         /// <summary>
         /// Raised with Print or Exit by the two buttons.
         /// </summary>
-        public event FunButtonsEventHangler ButtonClick;
+        public event FunButtonsEventHandler ButtonClick;
 		
 		/// <summary>
 		/// Required designer variable.
@@ -145,7 +145,7 @@ namespace ObdaLin.Controls
 			//**增加转换功能
 			if (! DesignMode)
 			{
-				ObdaLin.ClientLibrary.Client.InitFormControls(this);
+				Client.InitFormControls(this);
 			}
 		}
 		

@@ -52,7 +52,7 @@ namespace ObdaLin.Controls
 						row["COL_INDEX"]=txt.TabIndex;
 						row["CMDBTN"]="N";
 
-						row["BLANK"]=txt.DataAllowBlank;
+						row["BLANK"]=(txt.DataAllowBlank?"Y":"N");
 						row["DATATYPE"]=txt.DataType;
 						row["KEYINTYPE"]=txt.DataKeyInType;
 						row["DSP_NAME"]=txt.DisplayColumnName;
@@ -72,7 +72,7 @@ namespace ObdaLin.Controls
 						dtrow["caption"]=txt.DataCaption;
 						dtrow["CMDBTN"]="N";
 					
-						dtrow["BLANK"]=txt.DataAllowBlank;
+						dtrow["BLANK"]=(txt.DataAllowBlank?"Y":"N");
 						dtrow["DATATYPE"]=txt.DataType;
 						dtrow["KEYINTYPE"]=txt.DataKeyInType;
 						dtrow["DSP_NAME"]=txt.DisplayColumnName;

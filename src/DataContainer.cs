@@ -1349,6 +1349,12 @@ namespace ObdaLin.Controls
 		private bool flg_save = false;
 		private string m_TableName="";
 
+		//Esc: 取消编辑
+		public void KeyEscape()
+		{
+			this.DataUndo();
+		}
+
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData) 
 		{
 			int WM_KEYDOWN = 0x100; 

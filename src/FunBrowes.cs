@@ -218,7 +218,7 @@ namespace ObdaLin.Controls
             this.pnlSeaple1 = new System.Windows.Forms.Panel();
             this.pnlSeaple2 = new System.Windows.Forms.Panel();
             this.pnlButtons = new System.Windows.Forms.Panel();
-            this.qmLable1 = new ObdaLin.Framework.Labels();
+            this.qmLable1 = new ObdaLin.Controls.Labels();
             this.btnExit = new ObdaLin.Controls.Button();
             this.btnLanguage = new ObdaLin.Controls.Button();
             this.btnHelp = new ObdaLin.Controls.Button();
@@ -236,7 +236,7 @@ namespace ObdaLin.Controls
             this.btnHDelete = new ObdaLin.Controls.Button();
             this.btnHUpdate = new ObdaLin.Controls.Button();
             this.btnHInsert = new ObdaLin.Controls.Button();
-            this.pnlCaption = new ObdaLin.Framework.Labels();
+            this.pnlCaption = new ObdaLin.Controls.Labels();
             this.pnlButtons.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -65,11 +65,11 @@ namespace ObdaLin.Controls
 		/// <summary>
 		/// 定义FunButtons类需发送的事件
 		/// </summary>
-		public event FunButtonsEventHangler ButtonClick;
+		public event FunButtonsEventHandler ButtonClick;
 
-		public event FunMenusEventHangler MenuOtherClick;
-		public event FunMenusEventHangler MenuPrintClick;
-		public event FunMenusEventHangler MenuQueryClick;
+		public event FunMenusEventHandler MenuOtherClick;
+		public event FunMenusEventHandler MenuPrintClick;
+		public event FunMenusEventHandler MenuQueryClick;
 
 		public const string MENUOTHER = "MENUOTHER";
 		public const string MENUPRINT = "MENUPRINT";

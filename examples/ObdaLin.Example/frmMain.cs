@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Forms;
+using ObdaLin.Controls;
+
+namespace ObdaLin.Example
+{
+	/// <summary>
+	/// MDI main window: the 程序 menu opens the programs, 窗口 lists the open forms.
+	/// </summary>
+	public class frmMain : Form
+	{
+		public ProgMenuItem mnuWindows;
+
+		public frmMain()
+		{
+			MainMenu menu = new MainMenu();
+			MenuItem mnuProg = new MenuItem("程序(&P)");
+			mnuProg.MenuItems.Add(new MenuItem("表头表身 DEMO01", delegate { Client.CallForm(this, "DEMO01"); }));
+			mnuProg.MenuItems.Add(new MenuItem("资料浏览 DEMO02", delegate { Client.CallForm(this, "DEMO02"); }));
+			mnuProg.MenuItems.Add(new MenuItem("列印 DEMO03", delegate { Client.CallForm(this, "DEMO03"); }));
+			mnuProg.MenuItems.Add(new MenuItem("离开(&X)", delegate { Close(); }));
+			mnuWindows = new ProgMenuItem();
+			mnuWindows.Text = "窗口(&W)";
+			mnuWindows.ProgSt = "MainWindows";
+			menu.MenuItems.Add(mnuProg);
+			menu.MenuItems.Add(mnuWindows);
+			this.Menu = menu;
+			this.IsMdiContainer = true;
+			this.Name = "frmMain";
+			this.Text = "ObdaLin Example";
+			this.WindowState = FormWindowState.Maximized;
+		}
+	}
+}
