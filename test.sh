@@ -5,4 +5,4 @@ cd "$(dirname "$0")"
 db/start.sh
 dotnet build tests/ObdaLin.Controls.Tests -v q -nologo
 RUNNER=${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe
-xvfb-run -a -s "-screen 0 1024x768x24" mono "$RUNNER" tests/ObdaLin.Controls.Tests/bin/Debug/net48/ObdaLin.Controls.Tests.dll "$@"
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$RUNNER" tests/ObdaLin.Controls.Tests/bin/Debug/net48/ObdaLin.Controls.Tests.dll "$@"

@@ -1173,7 +1173,6 @@ namespace ObdaLin.Controls
 				{
 					_SelectBoxIndex = NextTextBox.TabIndex;
 					NextTextBox.Focus();
-					NextTextBox.Select();
 				}
 				else
 				{
@@ -1339,6 +1338,7 @@ namespace ObdaLin.Controls
 				case ObdaLin.Framework.tagDBMoveMethod.Last: 
 					LoadBlock(this,new LoadBlockEventArgs(LoadMethod));
 					break;
+				case ObdaLin.Framework.tagDBMoveMethod.None: 
 				case ObdaLin.Framework.tagDBMoveMethod.ReLoad: 
 					LoadBlock(this,new LoadBlockEventArgs(LoadMethod));
 					break;

@@ -1036,6 +1036,20 @@ namespace ObdaLin.Controls
 
         private void btnRefresh_Click(object sender, System.EventArgs e)
         {
+            FunButtonsEventArgs befriendCmsArgs =
+                new FunButtonsEventArgs(FunButtonsEventType.Refresh);
+            if (ButtonClickEvent != null)
+            {
+                ButtonClickEvent(this, befriendCmsArgs);
+            }
+            if (!befriendCmsArgs.ClickOK)
+            {
+                BaseBrow baseform = this.GetBaseForm();
+                if (baseform.dataBrow != null)
+                {
+                    baseform.dataBrow.ReLoad();
+                }
+            }
         }
     }
 }

@@ -509,6 +509,7 @@ namespace ObdaLin.Controls
 			textBox.Validating +=new System.ComponentModel.CancelEventHandler(textBox_Validating) ;
 			textBox.Validated +=new EventHandler(textBox_Validated) ;
 			textBox.TextChanged +=new EventHandler(textBox_TextChanged) ;
+			textBox.TextChanged +=new EventHandler(delegate(object s, EventArgs e) { OnChanged(e); }) ;
 			textBox.DoubleClick +=new EventHandler(textBox_DoubleClick) ;
 			textBox.Enter+=new EventHandler(textBox_Enter) ;
 			textBox.KeyDown +=new KeyEventHandler(textBox_KeyDown) ;

@@ -28,7 +28,7 @@ namespace ObdaLin.Example
 			this.IsMdiContainer = true;
 			this.Name = "frmMain";
 			this.Text = "ObdaLin Example";
-			this.WindowState = FormWindowState.Maximized;
+			this.ClientSize = new System.Drawing.Size(1020, 780);
 		}
 	}
 }

@@ -132,10 +132,13 @@ namespace ObdaLin.Controls.Tests
 			return (bool)Call(control, "ProcessCmdKey", msg, key);
 		}
 
-		/// <summary>Types text into an InputTextBox's inner text box.</summary>
+		/// <summary>Types text into an InputTextBox and hands it to its binding, as leaving the box does.</summary>
 		public static void Type(InputTextBox box, string text)
 		{
-			Find<TextBox>(box, "textBox").Text = text;
+			TextBox tb = Find<TextBox>(box, "textBox");
+			tb.Text = text;
+			foreach (Binding b in tb.DataBindings)
+				b.WriteValue();
 		}
 	}
 }
