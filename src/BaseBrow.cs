@@ -218,6 +218,8 @@ namespace ObdaLin.Controls
 			if (! DesignMode)
 			{
 				Client.InitFormControls(this);
+				//**加入系统菜单
+				this.AddMenuItem();
 				dataBrow.DBMove(LoadMethod);
 			}
 		}

@@ -380,12 +380,9 @@ namespace ObdaLin.Controls
 							DataRow dtrow = dtRigth.Rows.Find(keyValue);
 							if(dtrow !=null)
 							{
-								// A permitted page re-runs InitControls on the whole TabControl,
-								// not on the page, so the TabControl and its pages are scaled
-								// again for each permitted page.
-								if(ValidateUtil.ToBoolean(dtrow["is_browse"]))
-									InitControls(form_no,child,dt,fontName,fontSize,dtRigth);
-								else
+								// A permitted page was already initialised, and scaled once, with
+								// the TabControl above.
+								if(!ValidateUtil.ToBoolean(dtrow["is_browse"]))
 									tab.TabPages.Remove(tbpage);
 							}
 							else

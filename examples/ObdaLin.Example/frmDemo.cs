@@ -89,6 +89,7 @@ namespace ObdaLin.Example
 			this.dataH.SaveRow += new SaveRowEventHandler(data_SaveRow);
 			this.dataH.BeforeDataDelete += new BeforeDataDeleteEventHandler(dataH_BeforeDataDelete);
 			this.dataD.LoadBlock += new LoadBlockEventHandler(dataD_LoadBlock);
+			this.dataD.BeforeAction += new BeforeActionEventHandler(dataD_BeforeAction);
 			this.dataD.SaveRow += new SaveRowEventHandler(data_SaveRow);
 			this.dataD.BeforeDataDelete += new BeforeDataDeleteEventHandler(dataD_BeforeDataDelete);
 			this.funButtons1.MenuOtherClick += new FunMenusEventHandler(funButtons1_MenuClick);
@@ -155,14 +156,18 @@ namespace ObdaLin.Example
 			dataD.ExchTable = et;
 		}
 
+		//** 新表身行属于当前表头
+		private void dataD_BeforeAction(object sender, BeforeActionEventArgs e)
+		{
+			if (dataD.DataEditMode == tagEditMode.Append)
+			{
+				dataD["doc_no"] = dataH["doc_no"];
+			}
+		}
+
 		private void data_SaveRow(object sender, SaveRowEventArgs e)
 		{
-			DataContainer dc = (DataContainer)sender;
-			if (dc == dataD && dc.DataEditMode == tagEditMode.Append)
-			{
-				dc["doc_no"] = dataH["doc_no"];
-			}
-			Db.SaveRow(dc);
+			Db.SaveRow((DataContainer)sender);
 		}
 
 		private void dataH_BeforeDataDelete(object sender, BeforeDataDeleteEventArgs e)

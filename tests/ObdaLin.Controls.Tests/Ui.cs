@@ -38,6 +38,7 @@ namespace ObdaLin.Controls.Tests
 			t.SetApartmentState(ApartmentState.STA);
 			t.Start();
 			ready.WaitOne();
+			AppDomain.CurrentDomain.DomainUnload += delegate { invoker.Invoke((MethodInvoker)Application.ExitThread); };
 			Program.SignIn();
 			Run(delegate { Program.Register(); });
 		}

@@ -1,0 +1,147 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using ObdaLin.Example;
+using ObdaLin.Framework;
+using Xunit;
+
+namespace ObdaLin.Controls.Tests
+{
+	/// <summary>Jobs 4, 5, 6 and 18: detail rows, navigation, confirm, DataContainer calls.</summary>
+	public class RecordTests
+	{
+		[Fact]
+		public void NavigationMovesHeaderAndDetailTogether()
+		{
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				Assert.Equal("D001", f.dataH["doc_no"]);
+				Assert.Equal(2, f.dataD.DataCount);
+				Ui.Click(f.funButtons1, "btnMNext");
+				Assert.Equal("D002", f.dataH["doc_no"]);
+				Assert.Equal("D002", f.dataD["doc_no"]);
+				Ui.Click(f.funButtons1, "btnMLast");
+				Assert.Equal("D003", f.dataH["doc_no"]);
+				Assert.Equal(0, f.dataD.DataCount);
+				Ui.Click(f.funButtons1, "btnMPrevious");
+				Assert.Equal("D002", f.dataH["doc_no"]);
+				Ui.Click(f.funButtons1, "btnMFirst");
+				Assert.Equal("D001", f.dataH["doc_no"]);
+				Assert.Equal("P100", f.dataD["item_no"]);
+			});
+		}
+
+		[Fact]
+		public void DBMoveStopsAtEitherEndOfTheData()
+		{
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				int loads = 0;
+				f.dataH.LoadBlock += delegate { loads++; };
+				f.dataH.DBMove(tagDBMoveMethod.First);
+				Assert.Equal(0, loads);
+				Assert.True(f.dataH.ExchTable.SqlBof);
+				f.dataH.DBMove(tagDBMoveMethod.Next);
+				f.dataH.DBMove(tagDBMoveMethod.Next);
+				Assert.Equal(2, f.dataH.BindingPosition);
+				Assert.True(f.dataH.ExchTable.SqlEof);
+				Assert.False(f.dataH.ExchTable.SqlBof);
+				f.dataH.DBMove(tagDBMoveMethod.Last);
+				Assert.Equal(0, loads);
+				f.dataH.DBMove(tagDBMoveMethod.Back);
+				Assert.Equal(1, f.dataH.BindingPosition);
+				Assert.False(f.dataH.ExchTable.SqlEof);
+			});
+		}
+
+		[Fact]
+		public void DetailRowIsEditedInGridAndSavedPastLastCell()
+		{
+			Db.Exec("delete from demo_d where doc_no='D002' and line_no=7");
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				Ui.Click(f.funButtons1, "btnMNext");
+				int changed = 0;
+				f.grdD.RowChanged += delegate { changed++; };
+				f.tabControl1.SelectedTab = f.pgBody;
+				Ui.Pump();
+				Ui.Click(f.funButtons1, "btnBInsert");
+				Assert.Equal(tagEditMode.Append, f.dataD.DataEditMode);
+				Assert.Same(f.dataD, f.SelectDataCon);
+				int inputs = 0;
+				string[] values = { "7", "Q7", "3", "新行" };
+				for (int i = 0; i < values.Length; i++)
+				{
+					Assert.Equal(i, f.grdD.CurrentCell.ColumnNumber);
+					InputTextBox box = ((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[i]).DataBox;
+					box.InputChanged += delegate { inputs++; };
+					Ui.Find<TextBox>(box, "textBox").Text = values[i];
+					Ui.Key(f.grdD, Keys.Enter);
+				}
+				Assert.Empty(Ui.Messages);
+				Assert.Equal(4, inputs);
+				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
+				Assert.True(changed > 0);
+			});
+			DataTable dt = Db.Query("select item_no,qty,remark from demo_d where doc_no='D002' and line_no=7");
+			Assert.Equal("Q7", dt.Rows[0]["item_no"]);
+			Assert.Equal(3m, dt.Rows[0]["qty"]);
+			Db.Exec("delete from demo_d where doc_no='D002' and line_no=7");
+		}
+
+		[Fact]
+		public void SureWritesConfirmationAndBlocksDelete()
+		{
+			Db.Exec("insert into demo_h(guid,doc_no,doc_name,sure_yn,wk_sure) values ('g-t903','T903','确认我','N','N')");
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				bool? sured = null;
+				f.dataH.AfterDataDoSure += delegate (object s, AfterDataDoSureEventArgs e) { sured = e.DoSureOK; };
+				Ui.Click(f.funButtons1, "btnMLast");
+				Ui.Answers.Enqueue(DialogResult.Yes);
+				Ui.Click(f.funButtons1, "btnSure");
+				Assert.True(sured);
+				Assert.Equal("Y", f.dataH["sure_yn"]);
+				Assert.Equal("ADMIN", f.dataH["sure_user"]);
+				Assert.Equal("Y", HeaderTests.Box(f, "txtSureYn").DataText);
+				Assert.True(f.dataH.CheckSure());
+				Ui.Click(f.funButtons1, "btnHDelete");
+				Ui.Click(f.funButtons1, "btnSure");
+				Assert.False(sured);
+				Assert.Equal(new[] { "是否确认??", "资料已确认！不可删除！", "资料已确认!!" }, Ui.Messages);
+			});
+			DataTable dt = Db.Query("select sure_yn,sure_user,sure_date from demo_h where doc_no='T903'");
+			Assert.Equal("Y", dt.Rows[0]["sure_yn"]);
+			Assert.Equal("ADMIN", dt.Rows[0]["sure_user"]);
+			Assert.True((DateTime.Now - (DateTime)dt.Rows[0]["sure_date"]).TotalMinutes < 5);
+			Db.Exec("delete from demo_h where doc_no='T903'");
+		}
+
+		[Fact]
+		public void ContainerCallsForFormAuthors()
+		{
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				DataContainer dc = f.dataH;
+				Assert.Equal("D001", dc[1]);
+				Assert.Equal("D001", dc.ValueList());
+				Assert.Equal("D001,办公用品", dc.ValueList("h.doc_no,doc_name"));
+				dc["doc_name"] = "改名";
+				Assert.Equal("改名", HeaderTests.Box(f, "txtDocName").DataText);
+				ExchTable row = dc.PackRow();
+				Assert.Equal(1, row.Count);
+				Assert.Equal("改名", row["doc_name"]);
+				Assert.Same(HeaderTests.Box(f, "txtDocName"), dc.GetTextBox("DOC_NAME"));
+				Assert.Equal("item_no", f.dataD.GetTextBox("item_no").DataColumnName);
+				dc.ReLoad();
+				Assert.Equal("办公用品", dc["doc_name"]);
+				DataContainer dc2 = new DataContainer();
+				f.Controls.Add(dc2);
+				DataTable dt = dc2.CreateDataSource("code varchar2(6), amt number(12,2), day date");
+				Assert.Equal(6, dt.Columns["code"].MaxLength);
+				Assert.Equal(typeof(decimal), dt.Columns["amt"].DataType);
+				Assert.Equal(typeof(DateTime), dt.Columns["day"].DataType);
+			});
+		}
+	}
+}
