@@ -428,9 +428,9 @@ namespace ObdaLin.Controls
 					string obj_no = dg.Name.ToLower();
 					ExchTable gridEt = Clientlib.GetDataFormGridControls(form_no,obj_no);
 					DataTable gridDt = gridEt.DataTable;
-					// This checks the form table but then reads gridDt, whose rows come from the
-					// grid-specific lookup.
-					if (dt!=null)
+					// A grid with no saved columns keeps its own layout (InputDataGrid builds one
+					// from the table).
+					if (gridDt.Rows.Count>0)
 					{						
 						int rowCount=gridDt.Rows.Count;
 						// FieldStyle is filled element by element in place, which requires it to

@@ -29,6 +29,11 @@ namespace ObdaLin.Example
 			string sql = et.SQLSplit.SQL_Select + (SqlWhere.Length > 0 ? " where " + SqlWhere : "") + " order by doc_no";
 			et.DataTable = Clientlib.ExecuteQuery(sql);
 			dataBrow.ExchTable = et;
+			//** 一页即全部资料: 末页停在最后一笔
+			if (e.LoadMethod == tagDBMoveMethod.Last)
+			{
+				this.BindingContext[et.DataTable].Position = et.Count - 1;
+			}
 		}
 
 		private void dataBrow_SaveRow(object sender, SaveRowEventArgs e)
