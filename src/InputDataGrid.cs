@@ -528,6 +528,7 @@ namespace ObdaLin.Controls
 			}
 			_ColumnNumber = this.CurrentCell.ColumnNumber;
 			_RowNumber = this.CurrentCell.RowNumber;
+			base.OnCurrentCellChanged(e);
 			if (_lastSave)
 			{
 				// DataUpdate only runs once a move has passed the last cell of the last row; the
