@@ -12,6 +12,8 @@ namespace ObdaLin.Controls
     {
         private DateTimePicker myDateTimePicker = new DateTimePicker();
         private bool isEditing;
+        private CurrencyManager editSource;
+        private int editRow;
 
         public DataGridTimePickerColumn()
         {
@@ -72,6 +74,8 @@ namespace ObdaLin.Controls
         {
             DateTime date;
             object vData = GetColumnValueAtRow(source, rowNum);
+            editSource = source;
+            editRow = rowNum;
 
             // The type-name check sends DBNull and any other type to DateTime.Now.
             // GetColumnValueAtRow must not return null here.
@@ -189,12 +193,14 @@ namespace ObdaLin.Controls
 
         /// <summary>
         /// The first real change marks the cell dirty, so Commit writes it, and tells the grid an
-        /// edit has begun.
+        /// edit has begun. The change is also written at once: Mono's read-only DataGrid (as
+        /// InputDataGrid is) aborts the edit instead of committing it.
         /// </summary>
         private void TimePickerValueChanged(object sender, EventArgs e)
         {
             isEditing = true;
             ColumnStartedEditing(myDateTimePicker);
+            SetColumnValueAtRow(editSource, editRow, myDateTimePicker.Value);
         }
 
     }
