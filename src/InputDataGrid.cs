@@ -440,7 +440,8 @@ namespace ObdaLin.Controls
 		
 			const int wmKeyDown = 256;
 			const int wmSysKeyDown = 260;
-			// Enter and Tab go to the next cell and are still passed on to the base handler; the
+			// Enter on the grid itself (an input box moves on its own Enter, which reaches here
+			// too) and Tab go to the next cell and are still passed on to the base handler; the
 			// other keys listed get no handling of their own here.
 			if ((msg.Msg == wmKeyDown) || (msg.Msg == wmSysKeyDown))
 			{ 	
@@ -448,7 +449,7 @@ namespace ObdaLin.Controls
 				switch (k)
 				{
 					case  Keys.Enter:
-						this.SetNextCurrentCell();
+						if (msg.HWnd == this.Handle) this.SetNextCurrentCell();
 					break;
 					case  Keys.Tab:
 						this.SetNextCurrentCell();

@@ -76,7 +76,7 @@ namespace ObdaLin.Controls.Tests
 					InputTextBox box = ((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[i]).DataBox;
 					box.InputChanged += delegate { inputs++; };
 					Ui.Find<TextBox>(box, "textBox").Text = values[i];
-					Ui.Key(f.grdD, Keys.Enter);
+					Ui.Key(Ui.Find<TextBox>(box, "textBox"), Keys.Enter);
 				}
 				Assert.Empty(Ui.Messages);
 				Assert.Equal(4, inputs);
