@@ -1351,6 +1351,9 @@ namespace ObdaLin.Controls
 			// in textBox_TextChanged on data that was not typed.
 			textBox.TextChanged -=new EventHandler(textBox_TextChanged) ;
 			TextEditMode() ;
+			// Mono keeps a cleared binding's Validating handler, which would write the box's text
+			// to every column it was ever bound to; Never stops that.
+			foreach (Binding b in textBox.DataBindings) b.DataSourceUpdateMode = DataSourceUpdateMode.Never ;
 			textBox.DataBindings.Clear() ; 
 			if (_DataContainer.ExchTable.DataTable.Columns.IndexOf(_DataColumnName) > -1)
 			{

@@ -132,6 +132,15 @@ namespace ObdaLin.Controls.Tests
 				Assert.False(Leave(cust, "C004"));
 				Assert.Equal("北方机械", f.dataH["cust_name"]);
 				Assert.Equal("北方机械", cust.WinValue("cust_name"));
+				// Entered again and left as focus does: the box's bindings must not write the shown text elsewhere.
+				Ui.Call(cust, "OnEnter", EventArgs.Empty);
+				TextBox tb = Ui.Find<TextBox>(cust, "textBox");
+				tb.Text = "C003";
+				Ui.Call(tb, "OnValidating", new System.ComponentModel.CancelEventArgs());
+				Ui.Call(tb, "OnValidated", EventArgs.Empty);
+				Assert.Equal("西部物流", cust.DataText);
+				Assert.Equal("C003", f.dataH["cust_no"]);
+				Assert.Equal("西部物流", f.dataH["cust_name"]);
 				InputTextBox pay = HeaderTests.Box(f, "txtPayType");
 				Assert.False(Leave(pay, "02"));
 				Assert.Equal("支票", f.dataH["pay_name"]);
