@@ -1338,7 +1338,9 @@ namespace ObdaLin.Controls
 				return ;
 			}
             textBox.BackColor = Color.White;
-			BindData() ;
+			// Bound to the display column only once the focus has really left (Mono also
+			// validates the box when a look-up window closes over it).
+			BindData(textBox.Focused) ;
 		}
 		public void BindData()
 		{

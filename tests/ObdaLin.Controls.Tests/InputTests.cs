@@ -141,6 +141,12 @@ namespace ObdaLin.Controls.Tests
 				Assert.Equal("西部物流", cust.DataText);
 				Assert.Equal("C003", f.dataH["cust_no"]);
 				Assert.Equal("西部物流", f.dataH["cust_name"]);
+				// Validated while the box keeps the focus (as when a look-up window closes): it stays on the code.
+				Ui.Call(cust, "OnEnter", EventArgs.Empty);
+				tb.Focus();
+				Ui.Call(tb, "OnValidating", new System.ComponentModel.CancelEventArgs());
+				Ui.Call(tb, "OnValidated", EventArgs.Empty);
+				Assert.Equal("C003", cust.DataText);
 				InputTextBox pay = HeaderTests.Box(f, "txtPayType");
 				Assert.False(Leave(pay, "02"));
 				Assert.Equal("支票", f.dataH["pay_name"]);
