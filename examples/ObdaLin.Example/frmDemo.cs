@@ -92,6 +92,7 @@ namespace ObdaLin.Example
 			this.dataD.BeforeAction += new BeforeActionEventHandler(dataD_BeforeAction);
 			this.dataD.SaveRow += new SaveRowEventHandler(data_SaveRow);
 			this.dataD.BeforeDataDelete += new BeforeDataDeleteEventHandler(dataD_BeforeDataDelete);
+			this.funButtons1.ButtonClick += new FunButtonsEventHandler(funButtons1_ButtonClick);
 			this.funButtons1.MenuOtherClick += new FunMenusEventHandler(funButtons1_MenuClick);
 			this.funButtons1.MenuPrintClick += new FunMenusEventHandler(funButtons1_MenuClick);
 			this.funButtons1.MenuQueryClick += new FunMenusEventHandler(funButtons1_MenuClick);
@@ -179,6 +180,16 @@ namespace ObdaLin.Example
 		private void dataD_BeforeDataDelete(object sender, BeforeDataDeleteEventArgs e)
 		{
 			e.CalcelDelete = Db.Exec("delete from demo_d where guid=:p0", dataD["guid"]) == 0;
+		}
+
+		//** 表身作业在表身页上进行
+		private void funButtons1_ButtonClick(object sender, FunButtonsEventArgs e)
+		{
+			if (e.EventType == FunButtonsEventType.BodyInsert || e.EventType == FunButtonsEventType.BodyUpdate
+				|| e.EventType == FunButtonsEventType.BodyDelete)
+			{
+				tabControl1.SelectedTab = pgBody;
+			}
 		}
 
 		private void funButtons1_MenuClick(object sender, FunMenusEventArgs e)

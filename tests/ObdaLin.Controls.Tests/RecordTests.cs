@@ -63,8 +63,6 @@ namespace ObdaLin.Controls.Tests
 				Ui.Click(f.funButtons1, "btnMNext");
 				int changed = 0;
 				f.grdD.RowChanged += delegate { changed++; };
-				f.tabControl1.SelectedTab = f.pgBody;
-				Ui.Pump();
 				Ui.Click(f.funButtons1, "btnBInsert");
 				Assert.Equal(tagEditMode.Append, f.dataD.DataEditMode);
 				Assert.Same(f.dataD, f.SelectDataCon);
