@@ -17,7 +17,7 @@ if [ ! -d $DATA/mysql ]; then
 	fresh=1
 fi
 mariadbd --datadir=$DATA --socket=$SOCK --pid-file=$DATA/mysqld.pid --port=$PORT --bind-address=127.0.0.1 \
-	--user=root --sql-mode=ORACLE --skip-log-bin --log-error=$DATA/error.log >/dev/null 2>&1 &
+	--user=root --sql-mode=ORACLE --skip-log-bin --expire-logs-days=0 --log-error=$DATA/error.log >/dev/null 2>&1 &
 i=0
 until mariadb-admin --socket=$SOCK ping >/dev/null 2>&1; do
 	i=$((i+1)); [ $i -le 60 ] || { cat $DATA/error.log; exit 1; }

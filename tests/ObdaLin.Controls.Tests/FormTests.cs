@@ -27,7 +27,7 @@ namespace ObdaLin.Controls.Tests
 					Assert.Equal("品名", HeaderTests.Box(f, "txtDocName").DataCaption);
 					Assert.False(f.dataH.SecurityDelete);
 					Assert.True(f.dataH.SecurityAdd);
-					Assert.Equal(1, f.tabControl1.TabPages.Count);
+					Assert.Single(f.tabControl1.TabPages);
 					Assert.Equal((int)(260 * Client.GetSereen()), HeaderTests.Box(f, "txtDocName").Width);
 					FieldStyle[] fs = f.grdD.GridColumnStyle;
 					Assert.Equal(new[] { "line_no", "item_no", "qty", "remark" }, Array.ConvertAll(fs, x => x.DataColumnName));
@@ -63,7 +63,7 @@ namespace ObdaLin.Controls.Tests
 					Assert.IsType<frmDemoBrow>(main.MdiChildren[1]);
 					Assert.Equal(2, main.mnuWindows.MenuItems.Count);
 					f.Close();
-					Assert.Equal(1, main.mnuWindows.MenuItems.Count);
+					Assert.Single(main.mnuWindows.MenuItems);
 					Assert.Equal("frmDemoBrow", ((ProgMenuItem)main.mnuWindows.MenuItems[0]).ProgSt);
 					Client.CallForm(main, "NOPROG");
 					Assert.Equal(new[] { "NOPROG 无此程序!" }, Ui.Messages);

@@ -11,7 +11,7 @@ namespace ObdaLin.Controls.Tests
 	/// <summary>Job 3: header record maintenance on a BaseForm through FunButtons.</summary>
 	public class HeaderTests
 	{
-		public static frmDemo OpenDemo(out frmMain main)
+		internal static frmDemo OpenDemo(out frmMain main)
 		{
 			main = new frmMain();
 			main.Show();
@@ -20,12 +20,12 @@ namespace ObdaLin.Controls.Tests
 			return (frmDemo)main.MdiChildren[0];
 		}
 
-		public static InputTextBox Box(Control f, string name)
+		internal static InputTextBox Box(Control f, string name)
 		{
 			return Ui.Find<InputTextBox>(f, name);
 		}
 
-		public static void Demo(Action<frmDemo> test)
+		internal static void Demo(Action<frmDemo> test)
 		{
 			Ui.Run(delegate
 			{
