@@ -1110,10 +1110,27 @@ namespace ObdaLin.Controls
 						// DataUtil.DataTextChanged.
 						textBox.TextChanged-=new EventHandler(textBox_TextChanged) ;
 						e.Cancel = chkOut();
+						// Mono's binding, validated after this handler, would clear Cancel.
+						foreach (Binding b in textBox.DataBindings) b.DataSourceUpdateMode = e.Cancel ? DataSourceUpdateMode.Never : DataSourceUpdateMode.OnValidation ;
+						// Mono validates the box again when the form comes back from the message
+						// box: a failed box is left out until the form is active again or a key
+						// is pressed in it.
+						textBox.CausesValidation = !e.Cancel ;
+						if (e.Cancel)
+						{
+							Form top = FindForm() ;
+							(top.MdiParent != null ? top.MdiParent : top).Activated += new EventHandler(form_Activated) ;
+						}
 						textBox.TextChanged +=new EventHandler(textBox_TextChanged) ;
 					}
 				}
 			}
+		}
+
+		private void form_Activated(object sender, EventArgs e)
+		{
+			((Form)sender).Activated -= new EventHandler(form_Activated) ;
+			textBox.CausesValidation = true ;
 		}
 
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -1121,6 +1138,7 @@ namespace ObdaLin.Controls
 			const  int WM_KEYDOWN = 0x100;
 			const  int WM_SYSKEYDOWN = 0x104;
 			System.Diagnostics.Debug.WriteLine(keyData.ToString()) ;
+			textBox.CausesValidation = true ;
 			if ((msg.Msg == WM_KEYDOWN) ||(msg.Msg == WM_SYSKEYDOWN))
 			{
 				switch ((System.Windows.Forms.Keys)(int)keyData) 
@@ -1275,7 +1293,9 @@ namespace ObdaLin.Controls
 			// reuse a row from an earlier value.
 			m_WinDataTable = null ;
 			_DataContainer.SelectBoxIndex = this.TabIndex ;
-			this.BindData(true);
+			// Mono enters a box again after its check failed: it keeps the text that was typed.
+			if (textBox.CausesValidation)
+				this.BindData(true);
 		}
 		/// <summary>
 		/// 设置InputTextBox的焦点

@@ -168,5 +168,32 @@ namespace ObdaLin.Controls.Tests
 				Assert.Equal(3, Ui.Messages.Count);
 			});
 		}
-	}
+
+		[Fact]
+		public void AFailedCheckIsShownOnceAndKeepsTheTypedText()
+		{
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				// Enter on an empty key, the message answered: the main window coming back (WM_ACTIVATE) checks no more.
+				Ui.Click(f.funButtons1, "btnHInsert");
+				InputTextBox no = HeaderTests.Box(f, "txtDocNo");
+				Ui.Find<TextBox>(no, "textBox").Focus();
+				Ui.Key(no, Keys.Enter);
+				Ui.Call(f.MdiParent, "WndProc", Message.Create(f.MdiParent.Handle, 0x0006, (IntPtr)1, IntPtr.Zero));
+				Assert.Equal(new[] { "单号 不能为空!!" }, Ui.Messages);
+				Ui.Key(no, Keys.Escape);
+				// A failed look-up left by focus: the box keeps the code that was typed.
+				Ui.Click(f.funButtons1, "btnHUpdate");
+				InputTextBox cust = HeaderTests.Box(f, "txtCustNo");
+				TextBox tb = Ui.Find<TextBox>(cust, "textBox");
+				tb.Focus();
+				tb.Text = "C999";
+				Ui.Find<TextBox>(HeaderTests.Box(f, "txtPayType"), "textBox").Focus();
+				for (int i = 0; i < 10; i++)
+					Ui.Pump();
+				Assert.Equal("C999", tb.Text);
+				Assert.Equal(2, Ui.Messages.Count);
+			});
+		}
+}
 }
