@@ -14,6 +14,7 @@ namespace ObdaLin.Framework
 		private string _TableName = "";
 		private string _KeyList = "";
 		private int _Position = 0;
+		private int _LoadCount = 0;
 		private SQLSplit _SQLSplit = new SQLSplit();
 
 		public ExchTable()
@@ -23,7 +24,7 @@ namespace ObdaLin.Framework
 		public DataTable DataTable
 		{
 			get {return _DataTable;}
-			set {_DataTable = value;}
+			set {_DataTable = value; _LoadCount = Count;}
 		}
 
 		//** 资料库表名
@@ -58,16 +59,16 @@ namespace ObdaLin.Framework
 			get {return (_DataTable == null) ? 0 : _DataTable.Rows.Count;}
 		}
 
-		//** 当前行是资料的首行
+		//** 当前行是资料的首行; 表中少了载入时的行 (如新增时暂存的) 时, 不在资料的首末
 		public bool SqlBof
 		{
-			get {return _Position <= 0;}
+			get {return _Position <= 0 && Count >= _LoadCount;}
 		}
 
 		//** 当前行是资料的末行
 		public bool SqlEof
 		{
-			get {return _Position >= Count - 1;}
+			get {return _Position >= Count - 1 && Count >= _LoadCount;}
 		}
 
 		//** 当前行的栏位值; 没有当前行或没有该栏位时为 ""
@@ -125,7 +126,7 @@ namespace ObdaLin.Framework
 				}
 				dt.Columns.Add(dc);
 			}
-			_DataTable = dt;
+			DataTable = dt;
 			_Position = 0;
 		}
 	}

@@ -32,6 +32,27 @@ namespace ObdaLin.Controls.Tests
 		}
 
 		[Fact]
+		public void NavigationAfterASavedInsertReachesEveryRow()
+		{
+			Db.Exec("delete from demo_h where doc_no='T909'");
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				Ui.Click(f.funButtons1, "btnHInsert");
+				Ui.Type(HeaderTests.Box(f, "txtDocNo"), "T909");
+				Ui.Click(f.funButtons1, "btnSave");
+				Assert.Equal(tagEditMode.Normal, f.dataH.DataEditMode);
+				Ui.Click(f.funButtons1, "btnMFirst");
+				Assert.Equal("D001", f.dataH["doc_no"]);
+				Assert.Equal(2, f.dataD.DataCount);
+				Ui.Click(f.funButtons1, "btnMLast");
+				Assert.Equal("T909", f.dataH["doc_no"]);
+				Ui.Click(f.funButtons1, "btnMPrevious");
+				Assert.Equal("D003", f.dataH["doc_no"]);
+			});
+			Db.Exec("delete from demo_h where doc_no='T909'");
+		}
+
+		[Fact]
 		public void DBMoveStopsAtEitherEndOfTheData()
 		{
 			HeaderTests.Demo(delegate (frmDemo f)
