@@ -31,6 +31,8 @@ namespace ObdaLin.Controls {
             toolTip.AutoPopDelay = 5000;
             toolTip.InitialDelay = 400;
             toolTip.ReshowDelay = 100;
+            // Mono shows a tooltip only on the active form, which for an MDI child is its parent.
+            toolTip.ShowAlways = true;
         }
 
         protected override void Dispose( bool disposing ) {
@@ -126,11 +128,13 @@ namespace ObdaLin.Controls {
             toolTip.SetToolTip(this,_toolTipText);
             _intRect = true;
             Invalidate();
+            base.OnMouseEnter(e);
         }
 
         protected override void OnMouseLeave(System.EventArgs e) {
             _intRect = false;
             Invalidate();
+            base.OnMouseLeave(e);
         }
 
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e) {

@@ -26,6 +26,8 @@ namespace ObdaLin.Controls
 
         protected override void Abort(int rowNum)
         {
+            // Mono ends a cell's edit through Abort, not Commit: the box is hidden here too.
+            itb.Bounds = Rectangle.Empty;
             isEditing = false;
             itb.InputChanged -= new
                 EventHandler(this.InputValueChanged);

@@ -231,7 +231,9 @@ namespace ObdaLin.Controls
 		{
 		
 			// The styles are rebuilt from scratch on every bind; the grid uses only the one whose
-			// MappingName matches the table name.
+			// MappingName matches the table name. The input boxes of the old styles stay in the
+			// grid's controls, hidden.
+			foreach (Control c in this.Controls) if (c is InputTextBox) c.Visible = false;
 			this.TableStyles.Clear();
 			//如果沒指定 GridColumnStyle( FieldStyle[] fs =null )的話
 			if (_fs == null) 

@@ -101,6 +101,11 @@ namespace ObdaLin.Controls.Tests
 				Assert.Equal(4, inputs);
 				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
 				Assert.True(changed > 0);
+				// The rows reloaded: no input box of the edit stays on screen.
+				GridColumnStylesCollection edited = f.grdD.TableStyles[0].GridColumnStyles;
+				Ui.Click(f.funButtons1, "btnMFirst");
+				foreach (DataGridInputColumn column in edited)
+					Assert.False(column.DataBox.Visible && column.DataBox.Width > 0, column.MappingName);
 			});
 			DataTable dt = Db.Query("select item_no,qty,remark from demo_d where doc_no='D002' and line_no=7");
 			Assert.Equal("Q7", dt.Rows[0]["item_no"]);
