@@ -155,6 +155,8 @@ namespace ObdaLin.Controls
 					//** 将当前类名附加到系统菜单中便于刷新时对功能的定位
 					mi.Text = this.Text;
 					mi.ProgSt = this.Name;
+					//** 点选时启用本窗口
+					mi.Click += delegate { this.Activate(); };
 					for ( int j=0; j<mnItem.MenuItems.Count;j++ )
 					{
 						if ( mnItem.MenuItems[j] is ProgMenuItem )

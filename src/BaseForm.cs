@@ -154,6 +154,8 @@ namespace ObdaLin.Controls
 					// Name is the key RemoveItem later matches. Text is copied once, so later
 					// caption changes do not reach the menu.
 					mi.ProgSt = this.Name;
+					//** 点选时启用本窗口
+					mi.Click += delegate { this.Activate(); };
 					// The entry goes under the first top-level item keyed "MainWindows". If there
 					// is none, no entry is added.
 					for ( int j=0; j<mnItem.MenuItems.Count;j++ )

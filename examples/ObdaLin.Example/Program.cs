@@ -19,7 +19,7 @@ namespace ObdaLin.Example
 			frmMain main = new frmMain();
 			if (args.Length > 0)
 			{
-				main.Load += delegate { Client.CallForm(main, args[0]); };
+				main.Shown += delegate { if (args[0] == "DEMO03") main.OpenPrint(); else Client.CallForm(main, args[0]); };
 			}
 			Application.Run(main);
 		}

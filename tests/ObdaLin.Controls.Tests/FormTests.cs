@@ -62,6 +62,9 @@ namespace ObdaLin.Controls.Tests
 					Assert.Equal(2, main.MdiChildren.Length);
 					Assert.IsType<frmDemoBrow>(main.MdiChildren[1]);
 					Assert.Equal(2, main.mnuWindows.MenuItems.Count);
+					Assert.Same(main.MdiChildren[1], main.ActiveMdiChild);
+					main.mnuWindows.MenuItems[0].PerformClick();
+					Assert.Same(f, main.ActiveMdiChild);
 					f.Close();
 					Assert.Single(main.mnuWindows.MenuItems);
 					Assert.Equal("frmDemoBrow", ((ProgMenuItem)main.mnuWindows.MenuItems[0]).ProgSt);
@@ -81,13 +84,14 @@ namespace ObdaLin.Controls.Tests
 				main.Show();
 				try
 				{
-					Client.CallForm(main, "DEMO03");
-					frmDemoPrnt p = (frmDemoPrnt)main.MdiChildren[0];
+					main.Menu.MenuItems[0].MenuItems[2].PerformClick();
+					frmDemoPrnt p = (frmDemoPrnt)main.OwnedForms[0];
 					Assert.Equal("列印", p.Text);
 					Ui.Click(p, "btPrint");
 					Assert.Equal(3, p.lstOut.Items.Count);
 					Ui.Click(p, "btExit");
 					Assert.True(p.IsDisposed);
+					Assert.False(main.IsDisposed);
 				}
 				finally { main.Close(); }
 			});
