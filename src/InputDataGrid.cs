@@ -353,7 +353,9 @@ namespace ObdaLin.Controls
 		public  void BindData()
 		{
 			//Bind To Exchange Table	
-			this.DataSource = this.DataContainer.ExchTable.DataTable;
+			// Mono's read-only grid fails on the first row added to a bound empty table: an empty
+			// table is bound when its first row is edited (BeginEditText).
+			this.DataSource = this.DataContainer.ExchTable.DataTable.Rows.Count > 0 ? this.DataContainer.ExchTable.DataTable : null;
 			SetColStyle();
 		}
 
@@ -391,6 +393,8 @@ namespace ObdaLin.Controls
 
 		public void BeginEditText(int x,int y )
 		{
+			if (this.DataSource == null)
+				BindData();
 			DataGridInputColumn dgic = TextBoxColumn(this.CurrentCell.ColumnNumber);
 			// Validation on the box being left is switched off for the length of BeginEdit, so
 			// moving focus raises no extra CheckOut; it is switched back on at the end.

@@ -88,15 +88,18 @@ namespace ObdaLin.Controls.Tests
 				Assert.Equal(tagEditMode.Append, f.dataD.DataEditMode);
 				Assert.Same(f.dataD, f.SelectDataCon);
 				int inputs = 0;
-				string[] values = { "7", "Q7", "3", "新行" };
-				for (int i = 0; i < values.Length; i++)
+				Action<string[]> typeRow = delegate (string[] values)
 				{
-					Assert.Equal(i, f.grdD.CurrentCell.ColumnNumber);
-					InputTextBox box = ((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[i]).DataBox;
-					box.InputChanged += delegate { inputs++; };
-					Ui.Find<TextBox>(box, "textBox").Text = values[i];
-					Ui.Key(Ui.Find<TextBox>(box, "textBox"), Keys.Enter);
-				}
+					for (int i = 0; i < values.Length; i++)
+					{
+						Assert.Equal(i, f.grdD.CurrentCell.ColumnNumber);
+						InputTextBox box = ((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[i]).DataBox;
+						box.InputChanged += delegate { inputs++; };
+						Ui.Find<TextBox>(box, "textBox").Text = values[i];
+						Ui.Key(Ui.Find<TextBox>(box, "textBox"), Keys.Enter);
+					}
+				};
+				typeRow(new[] { "7", "Q7", "3", "新行" });
 				Assert.Empty(Ui.Messages);
 				Assert.Equal(4, inputs);
 				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
@@ -106,11 +109,18 @@ namespace ObdaLin.Controls.Tests
 				Ui.Click(f.funButtons1, "btnMFirst");
 				foreach (DataGridInputColumn column in edited)
 					Assert.False(column.DataBox.Visible && column.DataBox.Width > 0, column.MappingName);
+				// The first row of a header without detail rows (D003).
+				Ui.Click(f.funButtons1, "btnMLast");
+				Ui.Click(f.funButtons1, "btnBInsert");
+				typeRow(new[] { "1", "P1", "2", "x" });
+				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
 			});
 			DataTable dt = Db.Query("select item_no,qty,remark from demo_d where doc_no='D002' and line_no=7");
 			Assert.Equal("Q7", dt.Rows[0]["item_no"]);
 			Assert.Equal(3m, dt.Rows[0]["qty"]);
+			Assert.Equal("P1", Db.Query("select item_no from demo_d where doc_no='D003'").Rows[0][0]);
 			Db.Exec("delete from demo_d where doc_no='D002' and line_no=7");
+			Db.Exec("delete from demo_d where doc_no='D003'");
 		}
 
 		[Fact]
