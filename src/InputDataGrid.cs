@@ -353,10 +353,26 @@ namespace ObdaLin.Controls
 		public  void BindData()
 		{
 			//Bind To Exchange Table	
-			// Mono's read-only grid fails on the first row added to a bound empty table: an empty
-			// table is bound when its first row is edited (BeginEditText).
-			this.DataSource = this.DataContainer.ExchTable.DataTable.Rows.Count > 0 ? this.DataContainer.ExchTable.DataTable : null;
+			// Mono's read-only grid fails on the first row added to a bound empty table and on
+			// deleting the row its current cell is in when that row is the last: an empty table
+			// is bound when its first row is edited (BeginEditText), and before a row is deleted
+			// the grid lets go of it (table_RowDeleting).
+			System.Data.DataTable dt = this.DataContainer.ExchTable.DataTable;
+			this.DataSource = dt.Rows.Count > 0 ? dt : null;
+			dt.RowDeleting -= new System.Data.DataRowChangeEventHandler(table_RowDeleting);
+			dt.RowDeleting += new System.Data.DataRowChangeEventHandler(table_RowDeleting);
 			SetColStyle();
+		}
+
+		private void table_RowDeleting(object sender, System.Data.DataRowChangeEventArgs e)
+		{
+			System.Data.DataTable dt = (System.Data.DataTable)sender;
+			if (this.DataSource != dt)
+				return;
+			if (dt.Rows.Count == 1)
+				this.DataSource = null;
+			else if (this.CurrentCell.RowNumber == dt.Rows.Count - 1)
+				this.CurrentCell = new DataGridCell(dt.Rows.Count - 2, this.CurrentCell.ColumnNumber);
 		}
 
 		/// <summary>
@@ -394,7 +410,13 @@ namespace ObdaLin.Controls
 		public void BeginEditText(int x,int y )
 		{
 			if (this.DataSource == null)
-				BindData();
+			{
+				// The table bound again takes the columns it has.
+				DataGridTableStyle ds = this.TableStyles[0];
+				this.DataSource = _DataContainer.ExchTable.DataTable;
+				this.TableStyles.Clear();
+				this.TableStyles.Add(ds);
+			}
 			DataGridInputColumn dgic = TextBoxColumn(this.CurrentCell.ColumnNumber);
 			// Validation on the box being left is switched off for the length of BeginEdit, so
 			// moving focus raises no extra CheckOut; it is switched back on at the end.

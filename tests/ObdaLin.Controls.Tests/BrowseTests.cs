@@ -60,6 +60,10 @@ namespace ObdaLin.Controls.Tests
 				Ui.Answers.Enqueue(DialogResult.Yes);
 				Ui.Click(f.funBrowes, "btnHDelete");
 				Assert.Equal(1, f.dataBrow.DataCount);
+				// After the last row went, an insert edits the new row.
+				Ui.Click(f.funBrowes, "btnHInsert");
+				Assert.Equal(1, f.grdData.CurrentCell.RowNumber);
+				f.dataBrow.KeyEscape();
 			});
 			Assert.Equal(0, Db.Query("select * from demo_h where doc_no='T904'").Rows.Count);
 		}

@@ -109,8 +109,13 @@ namespace ObdaLin.Controls.Tests
 				Ui.Click(f.funButtons1, "btnMFirst");
 				foreach (DataGridInputColumn column in edited)
 					Assert.False(column.DataBox.Visible && column.DataBox.Width > 0, column.MappingName);
-				// The first row of a header without detail rows (D003).
+				// The first row of a header without detail rows (D003), deleted and entered again.
 				Ui.Click(f.funButtons1, "btnMLast");
+				Ui.Click(f.funButtons1, "btnBInsert");
+				typeRow(new[] { "1", "P0", "2", "x" });
+				Ui.Answers.Enqueue(DialogResult.Yes);
+				Ui.Click(f.funButtons1, "btnBDelete");
+				Assert.Equal(0, f.dataD.DataCount);
 				Ui.Click(f.funButtons1, "btnBInsert");
 				typeRow(new[] { "1", "P1", "2", "x" });
 				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
@@ -118,7 +123,9 @@ namespace ObdaLin.Controls.Tests
 			DataTable dt = Db.Query("select item_no,qty,remark from demo_d where doc_no='D002' and line_no=7");
 			Assert.Equal("Q7", dt.Rows[0]["item_no"]);
 			Assert.Equal(3m, dt.Rows[0]["qty"]);
-			Assert.Equal("P1", Db.Query("select item_no from demo_d where doc_no='D003'").Rows[0][0]);
+			DataTable d3 = Db.Query("select item_no from demo_d where doc_no='D003'");
+			Assert.Equal("P1", d3.Rows[0][0]);
+			Assert.Single(d3.Rows);
 			Db.Exec("delete from demo_d where doc_no='D002' and line_no=7");
 			Db.Exec("delete from demo_d where doc_no='D003'");
 		}
