@@ -1101,7 +1101,9 @@ namespace ObdaLin.Controls
 				return ;
 			if (_DataContainer.DataEditMode != ObdaLin.Framework.tagEditMode.Browse )
 			{
-				if (textBox.ReadOnly==false)
+				// A box bound to its display column is not being edited and holds no code to
+				// check (Mono validates every box of a form that closes).
+				if (textBox.ReadOnly==false && (textBox.DataBindings.Count == 0 || textBox.DataBindings[0].BindingMemberInfo.BindingField == _DataColumnName))
 				{
 					if (m_IsColumnExist && !m_IsCancel)
 					{

@@ -65,6 +65,7 @@ namespace ObdaLin.Controls.Tests
 					Assert.Same(main.MdiChildren[1], main.ActiveMdiChild);
 					main.mnuWindows.MenuItems[0].PerformClick();
 					Assert.Same(f, main.ActiveMdiChild);
+					Ui.Click(f.funButtons1, "btnHUpdate");
 					f.Close();
 					Assert.Single(main.mnuWindows.MenuItems);
 					Assert.Equal("frmDemoBrow", ((ProgMenuItem)main.mnuWindows.MenuItems[0]).ProgSt);

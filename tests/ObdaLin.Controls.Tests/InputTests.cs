@@ -111,6 +111,7 @@ namespace ObdaLin.Controls.Tests
 
 		private static bool Leave(InputTextBox box, string text)
 		{
+			Ui.Call(box, "OnEnter", EventArgs.Empty);
 			Ui.Type(box, text);
 			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
 			Ui.Call(box, "textBox_Validating", box, e);
