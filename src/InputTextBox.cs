@@ -492,6 +492,7 @@ namespace ObdaLin.Controls
 		private System.Windows.Forms.TextBox textBox;
 		private System.Windows.Forms.Button btnCmd;
 		private bool m_IsCancel = false ;
+		private bool m_IsCheckFailed = false ;
 		private char m_Char ;
 
 		public InputTextBox()
@@ -508,6 +509,7 @@ namespace ObdaLin.Controls
 			textBox.KeyPress +=new KeyPressEventHandler(textBox_KeyPress) ;
 			textBox.Validating +=new System.ComponentModel.CancelEventHandler(textBox_Validating) ;
 			textBox.Validated +=new EventHandler(textBox_Validated) ;
+			textBox.GotFocus +=new EventHandler(textBox_GotFocus) ;
 			textBox.TextChanged +=new EventHandler(textBox_TextChanged) ;
 			textBox.TextChanged +=new EventHandler(delegate(object s, EventArgs e) { OnChanged(e); }) ;
 			textBox.DoubleClick +=new EventHandler(textBox_DoubleClick) ;
@@ -1114,14 +1116,13 @@ namespace ObdaLin.Controls
 						e.Cancel = chkOut();
 						// Mono's binding, validated after this handler, would clear Cancel.
 						foreach (Binding b in textBox.DataBindings) b.DataSourceUpdateMode = e.Cancel ? DataSourceUpdateMode.Never : DataSourceUpdateMode.OnValidation ;
-						// Mono validates the box again when the form comes back from the message
-						// box: a failed box is left out until the form is active again or a key
-						// is pressed in it.
+						m_IsCheckFailed = e.Cancel ;
 						textBox.CausesValidation = !e.Cancel ;
 						if (e.Cancel)
 						{
-							Form top = FindForm() ;
-							(top.MdiParent != null ? top.MdiParent : top).Activated += new EventHandler(form_Activated) ;
+							// After a click Mono leaves the focus on the clicked box: it is given back.
+							BeginInvoke(new MethodInvoker(delegate { if (m_IsCheckFailed) textBox.Focus(); })) ;
+							textBox_GotFocus(textBox, EventArgs.Empty) ;
 						}
 						textBox.TextChanged +=new EventHandler(textBox_TextChanged) ;
 					}
@@ -1129,10 +1130,16 @@ namespace ObdaLin.Controls
 			}
 		}
 
-		private void form_Activated(object sender, EventArgs e)
+		private void textBox_GotFocus(object sender, EventArgs e)
 		{
-			((Form)sender).Activated -= new EventHandler(form_Activated) ;
-			textBox.CausesValidation = true ;
+			// Mono validates the box again when the MDI window gives the focus back to it (after
+			// the message box): a failed box is left out of validation until the message that
+			// focused it is handled.
+			if (m_IsCheckFailed)
+			{
+				textBox.CausesValidation = false ;
+				BeginInvoke(new MethodInvoker(delegate { textBox.CausesValidation = true ; })) ;
+			}
 		}
 
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -1140,7 +1147,6 @@ namespace ObdaLin.Controls
 			const  int WM_KEYDOWN = 0x100;
 			const  int WM_SYSKEYDOWN = 0x104;
 			System.Diagnostics.Debug.WriteLine(keyData.ToString()) ;
-			textBox.CausesValidation = true ;
 			if ((msg.Msg == WM_KEYDOWN) ||(msg.Msg == WM_SYSKEYDOWN))
 			{
 				switch ((System.Windows.Forms.Keys)(int)keyData) 

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using ObdaLin.Example;
 using ObdaLin.Framework;
@@ -194,6 +195,19 @@ namespace ObdaLin.Controls.Tests
 					Ui.Pump();
 				Assert.Equal("C999", tb.Text);
 				Assert.Equal(2, Ui.Messages.Count);
+				// Left again by the path a mouse click takes: one more message, the box keeps the focus and the code.
+				TextBox name = Ui.Find<TextBox>(HeaderTests.Box(f, "txtDocName"), "textBox");
+				MethodInfo click = typeof(Control).GetMethod("Select", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool), typeof(bool) }, null);
+				click.Invoke(name, new object[] { true, true });
+				Ui.Pump();
+				Assert.Equal(3, Ui.Messages.Count);
+				Assert.True(tb.Focused);
+				Assert.Equal("C999", tb.Text);
+				tb.Text = "C003";
+				click.Invoke(name, new object[] { true, true });
+				Ui.Pump();
+				Assert.Equal(3, Ui.Messages.Count);
+				Assert.Equal("C003", f.dataH["cust_no"]);
 			});
 		}
 }
