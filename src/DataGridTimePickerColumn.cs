@@ -24,6 +24,8 @@ namespace ObdaLin.Controls
 
         protected override void Abort(int rowNum)
         {
+            // Mono ends each edit here rather than in Commit: the picker is collapsed as well.
+            myDateTimePicker.Bounds = Rectangle.Empty;
             isEditing = false;
             // The handler is detached so that a value change made after the edit ends does not
             // mark the column as editing again.

@@ -38,6 +38,7 @@ namespace ObdaLin.Controls.Tests
 					dt.Columns.Add("name");
 					dt.Columns.Add("at", typeof(DateTime));
 					dt.Rows.Add("甲", new DateTime(2026, 1, 2, 8, 30, 0));
+					dt.Rows.Add("乙", new DateTime(2026, 1, 3, 9, 0, 0));
 					ExchTable et = new ExchTable();
 					et.DataTable = dt;
 					dc.ExchTable = et;
@@ -56,6 +57,14 @@ namespace ObdaLin.Controls.Tests
 					Assert.True(grid.EndEdit(cols[1], 0, false));
 					Assert.Equal(new DateTime(2026, 1, 2, 17, 45, 0), dt.Rows[0]["at"]);
 					Assert.Equal("甲", dt.Rows[0]["name"]);
+					// Two spin steps, then another row: both are written and the picker leaves the old row.
+					Assert.True(grid.BeginEdit(cols[1], 0));
+					picker.Value = picker.Value.AddHours(1);
+					picker.Value = picker.Value.AddHours(1);
+					grid.CurrentCell = new DataGridCell(1, 0);
+					Ui.Pump();
+					Assert.Equal(new DateTime(2026, 1, 2, 19, 45, 0), dt.Rows[0]["at"]);
+					Assert.Equal(0, picker.Width);
 				}
 				finally { form.Dispose(); }
 			});
