@@ -1120,8 +1120,9 @@ namespace ObdaLin.Controls
 						textBox.CausesValidation = !e.Cancel ;
 						if (e.Cancel)
 						{
-							// After a click Mono leaves the focus on the clicked box: it is given back.
-							BeginInvoke(new MethodInvoker(delegate { if (m_IsCheckFailed) textBox.Focus(); })) ;
+							// After a click Mono leaves the focus on the clicked box, which also keeps the
+							// mouse: the mouse is taken back and released, and the focus given back.
+							BeginInvoke(new MethodInvoker(delegate { if (m_IsCheckFailed) { textBox.Capture = true ; textBox.Capture = false ; textBox.Focus(); } })) ;
 							textBox_GotFocus(textBox, EventArgs.Empty) ;
 						}
 						textBox.TextChanged +=new EventHandler(textBox_TextChanged) ;
