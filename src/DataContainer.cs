@@ -436,6 +436,8 @@ namespace ObdaLin.Controls
 			set
 			{
 				_ExchTable=value;
+				// Rows set aside by DiscardData belong to the data this table replaces.
+				_Discardflg=false;
 				if(_ExchTable != null && _ExchTable.DataTable != null)
 				{
 					this.KeyList = _ExchTable.KeyList;
@@ -1002,6 +1004,8 @@ namespace ObdaLin.Controls
 				}
 				ControlsBindings();
 				_Discardflg=false;
+				// The first row is shown again: a detail container follows it as after a move.
+				this.OnBrowerChange(new BrowerChangeEventArgs());
 			}
 
 			_OldSource=null;

@@ -356,11 +356,14 @@ namespace ObdaLin.Controls
 			// Mono's read-only grid fails on the first row added to a bound empty table and on
 			// deleting the row its current cell is in when that row is the last: an empty table
 			// is bound when its first row is edited (BeginEditText), and before a row is deleted
-			// the grid lets go of it (table_RowDeleting).
+			// the grid lets go of it (table_RowDeleting), as it does of a table that is cleared
+			// (DiscardData).
 			System.Data.DataTable dt = this.DataContainer.ExchTable.DataTable;
 			this.DataSource = dt.Rows.Count > 0 ? dt : null;
 			dt.RowDeleting -= new System.Data.DataRowChangeEventHandler(table_RowDeleting);
 			dt.RowDeleting += new System.Data.DataRowChangeEventHandler(table_RowDeleting);
+			dt.TableClearing -= new System.Data.DataTableClearEventHandler(table_TableClearing);
+			dt.TableClearing += new System.Data.DataTableClearEventHandler(table_TableClearing);
 			SetColStyle();
 		}
 
@@ -373,6 +376,12 @@ namespace ObdaLin.Controls
 				this.DataSource = null;
 			else if (this.CurrentCell.RowNumber == dt.Rows.Count - 1)
 				this.CurrentCell = new DataGridCell(dt.Rows.Count - 2, this.CurrentCell.ColumnNumber);
+		}
+
+		private void table_TableClearing(object sender, System.Data.DataTableClearEventArgs e)
+		{
+			if (this.DataSource == sender)
+				this.DataSource = null;
 		}
 
 		/// <summary>

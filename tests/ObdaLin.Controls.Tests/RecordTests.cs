@@ -79,6 +79,7 @@ namespace ObdaLin.Controls.Tests
 		public void DetailRowIsEditedInGridAndSavedPastLastCell()
 		{
 			Db.Exec("delete from demo_d where doc_no='D002' and line_no=7");
+			Db.Exec("delete from demo_h where doc_no='T904'");
 			HeaderTests.Demo(delegate (frmDemo f)
 			{
 				Ui.Click(f.funButtons1, "btnMNext");
@@ -119,7 +120,26 @@ namespace ObdaLin.Controls.Tests
 				Ui.Click(f.funButtons1, "btnBInsert");
 				typeRow(new[] { "1", "P1", "2", "x" });
 				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
+				// A header insert (from D002) undone shows the first header's rows, and keeps them
+				// through a detail undo; a saved new header takes a first row.
+				Ui.Click(f.funButtons1, "btnMPrevious");
+				Ui.Click(f.funButtons1, "btnHInsert");
+				Assert.Equal(0, f.dataD.DataCount);
+				Ui.Key(HeaderTests.Box(f, "txtDocNo"), Keys.Escape);
+				Assert.Equal("D001", f.dataH["doc_no"]);
+				Assert.Equal(2, f.dataD.DataCount);
+				Ui.Click(f.funButtons1, "btnBUpdate");
+				Ui.Click(f.funButtons1, "btnUndo");
+				Assert.Equal("P100", f.dataD["item_no"]);
+				Ui.Click(f.funButtons1, "btnHInsert");
+				Ui.Type(HeaderTests.Box(f, "txtDocNo"), "T904");
+				Ui.Click(f.funButtons1, "btnSave");
+				Ui.Click(f.funButtons1, "btnBInsert");
+				typeRow(new[] { "1", "P4", "1", "y" });
 			});
+			Assert.Equal("P4", Db.Query("select item_no from demo_d where doc_no='T904'").Rows[0][0]);
+			Db.Exec("delete from demo_d where doc_no='T904'");
+			Db.Exec("delete from demo_h where doc_no='T904'");
 			DataTable dt = Db.Query("select item_no,qty,remark from demo_d where doc_no='D002' and line_no=7");
 			Assert.Equal("Q7", dt.Rows[0]["item_no"]);
 			Assert.Equal(3m, dt.Rows[0]["qty"]);
