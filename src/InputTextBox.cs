@@ -1133,9 +1133,9 @@ namespace ObdaLin.Controls
 
 		private void textBox_GotFocus(object sender, EventArgs e)
 		{
-			// Mono validates the box again when the MDI window gives the focus back to it (after
-			// the message box): a failed box is left out of validation until the message that
-			// focused it is handled.
+			// Mono validates the box again in the same click that failed it, and when the MDI
+			// window gives the focus back to it (after the message box): a failed box is left out
+			// of validation until the message in which it failed or got the focus is handled.
 			if (m_IsCheckFailed)
 			{
 				textBox.CausesValidation = false ;
