@@ -477,9 +477,10 @@ namespace ObdaLin.Controls
 		
 			const int wmKeyDown = 256;
 			const int wmSysKeyDown = 260;
-			// Enter on the grid itself (an input box moves on its own Enter, which reaches here
-			// too) and Tab go to the next cell and are still passed on to the base handler; the
-			// other keys listed get no handling of their own here.
+			// Enter and Tab on the grid itself go to the next cell (an input box moves on its own
+			// Enter or Tab, which reaches here too); Enter is still passed on to the base handler,
+			// Tab goes no further, so Mono's grid does not move once more. The other keys listed
+			// get no handling of their own here.
 			if ((msg.Msg == wmKeyDown) || (msg.Msg == wmSysKeyDown))
 			{ 	
 				Keys	k = keyData;
@@ -489,8 +490,8 @@ namespace ObdaLin.Controls
 						if (msg.HWnd == this.Handle) this.SetNextCurrentCell();
 					break;
 					case  Keys.Tab:
-						this.SetNextCurrentCell();
-					break;
+						if (msg.HWnd == this.Handle) this.SetNextCurrentCell();
+						return true;
 					case Keys.Down:
 						break;
 					case Keys.Up:

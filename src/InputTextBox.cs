@@ -1159,6 +1159,10 @@ namespace ObdaLin.Controls
 						m_IsCancel = true ;
 						_DataContainer.KeyEscape() ;
 						break ;
+					case System.Windows.Forms.Keys.Tab :
+						// In a grid Tab moves on as Enter does (the grid lets the key go no further).
+						if (this.Parent is InputDataGrid) goto case System.Windows.Forms.Keys.Enter ;
+						break ;
 					case System.Windows.Forms.Keys.Enter :
 						if (Multiline)
 						{

@@ -151,6 +151,44 @@ namespace ObdaLin.Controls.Tests
 		}
 
 		[Fact]
+		public void TabInADetailRowMovesOneCellAndTypingFollows()
+		{
+			Db.Exec("delete from demo_d where doc_no='D001' and line_no=8");
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				Ui.Click(f.funButtons1, "btnBInsert");
+				Ui.Pump();
+				// The current cell's box has the focus; Tab goes through Mono's whole key path, as
+				// from the message loop.
+				Action<string> typeTab = delegate (string text)
+				{
+					InputTextBox box = ((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[f.grdD.CurrentCell.ColumnNumber]).DataBox;
+					TextBox tb = Ui.Find<TextBox>(box, "textBox");
+					Assert.True(tb.Focused, box.DataColumnName);
+					tb.Text = text;
+					Message msg = Message.Create(tb.Handle, 0x100, (IntPtr)(int)Keys.Tab, IntPtr.Zero);
+					tb.PreProcessMessage(ref msg);
+				};
+				typeTab("8");
+				Assert.Empty(Ui.Messages);
+				Assert.Equal(1, f.grdD.CurrentCell.ColumnNumber);
+				// An empty 料号 is not left (OK gives it the focus back, as the window manager
+				// does); the row is saved past its last cell.
+				typeTab("");
+				Assert.Equal(new[] { "料号 不能为空!!" }, Ui.Messages);
+				Assert.Equal(1, f.grdD.CurrentCell.ColumnNumber);
+				Ui.Find<TextBox>(f.grdD.GetTextBox("item_no"), "textBox").Focus();
+				typeTab("P8");
+				Assert.Equal("P8", f.dataD["item_no"]);
+				typeTab("4");
+				typeTab("tab");
+				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
+			});
+			Assert.Equal("P8", Db.Query("select item_no from demo_d where doc_no='D001' and line_no=8").Rows[0][0]);
+			Db.Exec("delete from demo_d where doc_no='D001' and line_no=8");
+		}
+
+		[Fact]
 		public void SureWritesConfirmationAndBlocksDelete()
 		{
 			Db.Exec("insert into demo_h(guid,doc_no,doc_name,sure_yn,wk_sure) values ('g-t903','T903','确认我','N','N')");
