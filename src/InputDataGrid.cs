@@ -357,13 +357,15 @@ namespace ObdaLin.Controls
 			// deleting the row its current cell is in when that row is the last: an empty table
 			// is bound when its first row is edited (BeginEditText), and before a row is deleted
 			// the grid lets go of it (table_RowDeleting), as it does of a table that is cleared
-			// (DiscardData).
+			// (DiscardData) or whose last row is undone (DataUndo).
 			System.Data.DataTable dt = this.DataContainer.ExchTable.DataTable;
 			this.DataSource = dt.Rows.Count > 0 ? dt : null;
 			dt.RowDeleting -= new System.Data.DataRowChangeEventHandler(table_RowDeleting);
 			dt.RowDeleting += new System.Data.DataRowChangeEventHandler(table_RowDeleting);
 			dt.TableClearing -= new System.Data.DataTableClearEventHandler(table_TableClearing);
 			dt.TableClearing += new System.Data.DataTableClearEventHandler(table_TableClearing);
+			dt.RowChanged -= new System.Data.DataRowChangeEventHandler(table_RowChanged);
+			dt.RowChanged += new System.Data.DataRowChangeEventHandler(table_RowChanged);
 			SetColStyle();
 		}
 
@@ -382,6 +384,24 @@ namespace ObdaLin.Controls
 		{
 			if (this.DataSource == sender)
 				this.DataSource = null;
+		}
+
+		private void table_RowChanged(object sender, System.Data.DataRowChangeEventArgs e)
+		{
+			if (e.Action == System.Data.DataRowAction.Rollback && ((System.Data.DataTable)sender).Rows.Count == 0)
+				table_TableClearing(sender, null);
+		}
+
+		// Mono's grid edits its current cell when it is entered and ends the list's edit when it
+		// is left; a grid that has let go of its table has neither.
+		protected override void OnEnter(EventArgs e)
+		{
+			if (this.DataSource != null) base.OnEnter(e);
+		}
+
+		protected override void OnLeave(EventArgs e)
+		{
+			if (this.DataSource != null) base.OnLeave(e);
 		}
 
 		/// <summary>

@@ -1157,6 +1157,14 @@ namespace ObdaLin.Controls
 						// handles the escape skips chkOut; the flag is cleared at the end of every
 						// ProcessCmdKey call.
 						m_IsCancel = true ;
+						// In a grid the box is left first, as a click on Undo leaves it (the text it
+						// hands to the row is rejected with the rest), and its cell's edit is ended.
+						InputDataGrid grid = this.Parent as InputDataGrid ;
+						if (grid != null)
+						{
+							grid.Focus() ;
+							grid.EndEdit(grid.TableStyles[0].GridColumnStyles[grid.CurrentCell.ColumnNumber], grid.CurrentCell.RowNumber, true) ;
+						}
 						_DataContainer.KeyEscape() ;
 						break ;
 					case System.Windows.Forms.Keys.Tab :

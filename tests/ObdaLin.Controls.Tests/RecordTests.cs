@@ -189,6 +189,52 @@ namespace ObdaLin.Controls.Tests
 		}
 
 		[Fact]
+		public void EscInADetailRowUndoesItAndTheGridRunsOn()
+		{
+			Db.Exec("delete from demo_d where doc_no='D003'");
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				Func<TextBox> cellBox = delegate { return Ui.Find<TextBox>(((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[f.grdD.CurrentCell.ColumnNumber]).DataBox, "textBox"); };
+				// A key reaches the focused control as from the message loop.
+				Action<Keys> press = delegate (Keys key)
+				{
+					Control target = cellBox().Focused ? (Control)cellBox() : f.grdD;
+					Message msg = Message.Create(target.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
+					if (!target.PreProcessMessage(ref msg))
+						Ui.Call(target, "WndProc", msg);
+				};
+				// The only row of a header without detail rows (D003): Esc, a key, then the next
+				// BodyInsert (the focus moves to the toolbar, as a click moves it).
+				Ui.Click(f.funButtons1, "btnMLast");
+				Ui.Click(f.funButtons1, "btnBInsert");
+				cellBox().Text = "2";
+				press(Keys.Escape);
+				Assert.Equal(0, f.dataD.DataCount);
+				Assert.False(cellBox().Parent.Width > 0 && cellBox().Parent.Visible);
+				press(Keys.Z);
+				f.funButtons1.Focus();
+				Ui.Click(f.funButtons1, "btnBInsert");
+				foreach (string value in new[] { "1", "P1", "2", "x" })
+				{
+					cellBox().Text = value;
+					press(Keys.Enter);
+				}
+				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
+				// Text typed in an existing row's cell is not written after the Esc.
+				Ui.Click(f.funButtons1, "btnMFirst");
+				Ui.Click(f.funButtons1, "btnBUpdate");
+				f.grdD.CurrentCell = new DataGridCell(0, 3);
+				cellBox().Text = "qq";
+				press(Keys.Escape);
+				f.grdD.CurrentCell = new DataGridCell(1, 0);
+				Assert.Equal("笔", f.dataD.ExchTable.DataTable.Rows[0]["remark"]);
+				Assert.Empty(Ui.Messages);
+			});
+			Assert.Equal("P1", Db.Query("select item_no from demo_d where doc_no='D003'").Rows[0][0]);
+			Db.Exec("delete from demo_d where doc_no='D003'");
+		}
+
+		[Fact]
 		public void SureWritesConfirmationAndBlocksDelete()
 		{
 			Db.Exec("insert into demo_h(guid,doc_no,doc_name,sure_yn,wk_sure) values ('g-t903','T903','确认我','N','N')");
