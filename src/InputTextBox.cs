@@ -1191,6 +1191,12 @@ namespace ObdaLin.Controls
 						}
 						break;
 					
+					case System.Windows.Forms.Keys.Up :
+					case System.Windows.Forms.Keys.Down :
+						// In a grid the box is left before the grid moves to another row, as a click
+						// leaves it: its check runs and its text reaches the row. A failed check keeps the key.
+						if (this.Parent is InputDataGrid && !this.Parent.Focus()) return true ;
+						break;
 					case System.Windows.Forms.Keys.F12 :
 						_DataContainer.DataUndo() ;
 						break;

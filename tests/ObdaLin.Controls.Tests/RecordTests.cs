@@ -188,21 +188,28 @@ namespace ObdaLin.Controls.Tests
 			Db.Exec("delete from demo_d where doc_no='D001' and line_no=8");
 		}
 
+		private static TextBox CellBox(frmDemo f)
+		{
+			return Ui.Find<TextBox>(((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[f.grdD.CurrentCell.ColumnNumber]).DataBox, "textBox");
+		}
+
+		/// <summary>A key reaches the focused control (the cell's box or the grid) as from the message loop.</summary>
+		private static void Press(frmDemo f, Keys key)
+		{
+			Control target = CellBox(f).Focused ? (Control)CellBox(f) : f.grdD;
+			Message msg = Message.Create(target.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
+			if (!target.PreProcessMessage(ref msg))
+				Ui.Call(target, "WndProc", msg);
+		}
+
 		[Fact]
 		public void EscInADetailRowUndoesItAndTheGridRunsOn()
 		{
 			Db.Exec("delete from demo_d where doc_no='D003'");
 			HeaderTests.Demo(delegate (frmDemo f)
 			{
-				Func<TextBox> cellBox = delegate { return Ui.Find<TextBox>(((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[f.grdD.CurrentCell.ColumnNumber]).DataBox, "textBox"); };
-				// A key reaches the focused control as from the message loop.
-				Action<Keys> press = delegate (Keys key)
-				{
-					Control target = cellBox().Focused ? (Control)cellBox() : f.grdD;
-					Message msg = Message.Create(target.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
-					if (!target.PreProcessMessage(ref msg))
-						Ui.Call(target, "WndProc", msg);
-				};
+				Func<TextBox> cellBox = delegate { return CellBox(f); };
+				Action<Keys> press = delegate (Keys key) { Press(f, key); };
 				// The only row of a header without detail rows (D003): Esc, a key, then the next
 				// BodyInsert (the focus moves to the toolbar, as a click moves it).
 				Ui.Click(f.funButtons1, "btnMLast");
@@ -232,6 +239,41 @@ namespace ObdaLin.Controls.Tests
 			});
 			Assert.Equal("P1", Db.Query("select item_no from demo_d where doc_no='D003'").Rows[0][0]);
 			Db.Exec("delete from demo_d where doc_no='D003'");
+		}
+
+		[Fact]
+		public void UpAndDownInADetailRowKeepWhatWasTypedAndCheckIt()
+		{
+			Db.Exec("delete from demo_d where doc_no='D001' and line_no=9");
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				f.tabControl1.SelectedTab = f.pgBody;
+				f.grdD.CurrentCell = new DataGridCell(1, 0);
+				Ui.Click(f.funButtons1, "btnBUpdate");
+				f.grdD.CurrentCell = new DataGridCell(1, 2);
+				CellBox(f).Text = "7";
+				Press(f, Keys.Up);
+				Assert.Equal(0, f.grdD.CurrentCell.RowNumber);
+				Assert.Equal(7m, Convert.ToDecimal(f.dataD.ExchTable.DataTable.Rows[1]["qty"]));
+				// A new row's empty 料号 is not left; P9 kept by Down on the last row is saved by Up.
+				Ui.Click(f.funButtons1, "btnBInsert");
+				CellBox(f).Text = "9";
+				Press(f, Keys.Enter);
+				Press(f, Keys.Up);
+				Assert.Equal(new[] { "料号 不能为空!!" }, Ui.Messages);
+				Assert.Equal(new DataGridCell(2, 1), f.grdD.CurrentCell);
+				CellBox(f).Focus();
+				Ui.Pump();
+				CellBox(f).Text = "P9";
+				Press(f, Keys.Down);
+				Assert.Equal("P9", f.dataD["item_no"]);
+				Press(f, Keys.Up);
+				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
+			});
+			Assert.Equal("P9", Db.Query("select item_no from demo_d where doc_no='D001' and line_no=9").Rows[0][0]);
+			Assert.Equal(7m, Db.Query("select qty from demo_d where doc_no='D001' and line_no=2").Rows[0][0]);
+			Db.Exec("delete from demo_d where doc_no='D001' and line_no=9");
+			Db.Exec("update demo_d set qty=5 where doc_no='D001' and line_no=2");
 		}
 
 		[Fact]
