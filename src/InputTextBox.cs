@@ -1121,8 +1121,10 @@ namespace ObdaLin.Controls
 						if (e.Cancel)
 						{
 							// After a click Mono leaves the focus on the clicked box, which also keeps the
-							// mouse: the mouse is taken back and released, and the focus given back.
-							BeginInvoke(new MethodInvoker(delegate { if (m_IsCheckFailed) { textBox.Capture = true ; textBox.Capture = false ; textBox.Focus(); } })) ;
+							// mouse: the mouse is taken back and released, and the focus given back. A
+							// control being activated (the toolbar) is left holding the box as its active
+							// control, so the form is pointed back at the box, even one that has the focus.
+							BeginInvoke(new MethodInvoker(delegate { if (m_IsCheckFailed) { textBox.Capture = true ; textBox.Capture = false ; textBox.Focus(); FindForm().ActiveControl = textBox ; } })) ;
 							textBox_GotFocus(textBox, EventArgs.Empty) ;
 						}
 						textBox.TextChanged +=new EventHandler(textBox_TextChanged) ;

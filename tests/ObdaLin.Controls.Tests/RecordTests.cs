@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Threading;
 using System.Windows.Forms;
 using ObdaLin.Example;
 using ObdaLin.Framework;
@@ -274,6 +275,37 @@ namespace ObdaLin.Controls.Tests
 			Assert.Equal(7m, Db.Query("select qty from demo_d where doc_no='D001' and line_no=2").Rows[0][0]);
 			Db.Exec("delete from demo_d where doc_no='D001' and line_no=9");
 			Db.Exec("update demo_d set qty=5 where doc_no='D001' and line_no=2");
+		}
+
+		[Fact]
+		public void AToolbarClickOnAFailedDetailCellGivesTheFocusBack()
+		{
+			Db.Exec("delete from demo_d where doc_no='D001' and line_no=3");
+			HeaderTests.Demo(delegate (frmDemo f)
+			{
+				Ui.Click(f.funButtons1, "btnBInsert");
+				CellBox(f).Text = "3";
+				Press(f, Keys.Enter);
+				// Save pressed with the mouse: the toolbar takes the focus and the empty 料号 fails;
+				// after the message the window manager activates the window again.
+				Control save = Ui.Find<Control>(f.funButtons1, "btnSave");
+				Ui.Call(save, "WndProc", Message.Create(save.Handle, 0x201, (IntPtr)1, IntPtr.Zero));
+				Ui.Pump();
+				Assert.Equal(new[] { "料号 不能为空!!" }, Ui.Messages);
+				Exception thrown = null;
+				ThreadExceptionEventHandler caught = delegate (object s, ThreadExceptionEventArgs e) { thrown = e.Exception; };
+				Application.ThreadException += caught;
+				Ui.Call(f, "WndProc", Message.Create(f.Handle, 7, IntPtr.Zero, IntPtr.Zero));
+				Application.ThreadException -= caught;
+				Assert.Null(thrown);
+				Assert.True(CellBox(f).Focused);
+				Assert.Equal(new DataGridCell(2, 1), f.grdD.CurrentCell);
+				Ui.Type(f.grdD.GetTextBox("item_no"), "P3");
+				Ui.Click(f.funButtons1, "btnSave");
+				Assert.Equal(tagEditMode.Normal, f.dataD.DataEditMode);
+			});
+			Assert.Equal("P3", Db.Query("select item_no from demo_d where doc_no='D001' and line_no=3").Rows[0][0]);
+			Db.Exec("delete from demo_d where doc_no='D001' and line_no=3");
 		}
 
 		[Fact]
