@@ -163,12 +163,10 @@ namespace ObdaLin.Controls.Tests
 				// from the message loop.
 				Action<string> typeTab = delegate (string text)
 				{
-					InputTextBox box = ((DataGridInputColumn)f.grdD.TableStyles[0].GridColumnStyles[f.grdD.CurrentCell.ColumnNumber]).DataBox;
-					TextBox tb = Ui.Find<TextBox>(box, "textBox");
-					Assert.True(tb.Focused, box.DataColumnName);
+					TextBox tb = CellBox(f);
+					Assert.True(tb.Focused, ((InputTextBox)tb.Parent).DataColumnName);
 					tb.Text = text;
-					Message msg = Message.Create(tb.Handle, 0x100, (IntPtr)(int)Keys.Tab, IntPtr.Zero);
-					tb.PreProcessMessage(ref msg);
+					Press(f, Keys.Tab);
 				};
 				typeTab("8");
 				Assert.Empty(Ui.Messages);
@@ -178,7 +176,7 @@ namespace ObdaLin.Controls.Tests
 				typeTab("");
 				Assert.Equal(new[] { "料号 不能为空!!" }, Ui.Messages);
 				Assert.Equal(1, f.grdD.CurrentCell.ColumnNumber);
-				Ui.Find<TextBox>(f.grdD.GetTextBox("item_no"), "textBox").Focus();
+				CellBox(f).Focus();
 				typeTab("P8");
 				Assert.Equal("P8", f.dataD["item_no"]);
 				typeTab("4");
