@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
+using System.Linq;
 using ObdaLin.Framework;
 using ObdaLin.ClientLibrary;
 
@@ -334,10 +335,8 @@ namespace ObdaLin.Controls
 					case "System.Int32":
 					case "System.Int64":
 					{
-						// Only the values of Int16 and Int32 keys are read here; a boxed Int64
-						// index cannot be unboxed to int.
-						int ii=(int)index;
-						if(_ExchTable.DataTable.Columns.Count<ii) 
+						int ii=Convert.ToInt32(index);
+						if(_ExchTable.DataTable.Columns.Count<=ii) 
 						{
 							return;
 						}
@@ -390,8 +389,8 @@ namespace ObdaLin.Controls
 					case "System.Int32":
 					case "System.Int64":
 					{
-						int ii=(int)index;
-						if(_ExchTable.DataTable.Columns.Count>=ii) 
+						int ii=Convert.ToInt32(index);
+						if(_ExchTable.DataTable.Columns.Count>ii) 
 						{
 							return(r[ii].ToString().Trim());
 						}
@@ -445,6 +444,8 @@ namespace ObdaLin.Controls
 
 					// The binding manager is taken from this control's BindingContext, so bound
 					// child controls must share the same context to move together.
+					if(_Binding != null)
+						_Binding.PositionChanged -= new EventHandler(_Binding_PositionChanged);
 					_Binding = this.BindingContext[_ExchTable.DataTable];
 					if( _ExchTable.DataTable.Rows.Count>0)
 					{
@@ -452,8 +453,6 @@ namespace ObdaLin.Controls
 						_ExchTable.Position =0;					
 					}
 					ControlsBindings();
-					// The handler is added every time a table is assigned, with no matching
-					// removal here.
 					_Binding.PositionChanged+=new EventHandler(_Binding_PositionChanged);
 				}
 			}
@@ -550,9 +549,7 @@ namespace ObdaLin.Controls
 			}
 			else
 			{
-				// Every child control is cast to InputDataGrid, so multi-row containers are
-				// expected to hold grids only.
-				foreach (InputDataGrid f in this.Controls)
+				foreach (InputDataGrid f in this.Controls.OfType<InputDataGrid>())
 				{
 					f.TextEditMode();
 				}
@@ -593,7 +590,7 @@ namespace ObdaLin.Controls
 			bool result=false;
 			if(_DataEditMode==ObdaLin.Framework.tagEditMode.Normal && _securityAdd)
 			{
-				if(_ExchTable.DataTable == null) 
+				if(_ExchTable == null || _ExchTable.DataTable == null) 
 				{
 					//失事抄慎碓嫉塘
 					this.SetButtonCommand();
@@ -649,7 +646,7 @@ namespace ObdaLin.Controls
 		public void PreUpdate()
 		{
 			this.SetSelectDataCon();
-			if(_ExchTable.DataTable == null)
+			if(_ExchTable == null || _ExchTable.DataTable == null)
 			{
 				//失事抄慎碓嫉塘
 				this.SetButtonCommand();
@@ -700,7 +697,7 @@ namespace ObdaLin.Controls
 		private bool DeleteAsk()
 		{
 			DialogResult result;
-			result=MessageBox.Show("確定刪除?","刪除",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button2,MessageBoxOptions.DefaultDesktopOnly);
+			result=MessageBox.Show("確定刪除?","刪除",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button2);
 			bool flag=false;
 			if(result==DialogResult.Yes)
 			{
@@ -712,7 +709,7 @@ namespace ObdaLin.Controls
 		//采除
 		public bool DataDelete()
 		{
-			if(_ExchTable.DataTable == null) 
+			if(_ExchTable == null || _ExchTable.DataTable == null) 
 			{
 				//抄慎貽嬉肯可書
 				this.SetButtonCommand();
@@ -756,6 +753,7 @@ namespace ObdaLin.Controls
 						
 							AfterDataDeleteEventArgs afterDataDeleteEventArgs = new AfterDataDeleteEventArgs();
 							this.OnAfterDataDelete(afterDataDeleteEventArgs);
+							return true;
 						}
 						else
 						{
@@ -785,7 +783,7 @@ namespace ObdaLin.Controls
 			}
 			else
 			{
-				foreach (InputDataGrid f in this.Controls)
+				foreach (InputDataGrid f in this.Controls.OfType<InputDataGrid>())
 				{
 					if(_DataEditMode == ObdaLin.Framework.tagEditMode.Append)
 					{
@@ -1131,8 +1129,9 @@ namespace ObdaLin.Controls
 				f.IsEdit=flg_save;
 			}
 			// Every caller resyncs the cached position from the binding through here, even on
-			// early-exit paths.
-			_ExchTable.Position = _Binding.Position;
+			// early-exit paths; a container that has never been bound has nothing to resync.
+			if(_Binding != null)
+				_ExchTable.Position = _Binding.Position;
 		}
 
 		//喟塀龍儀TextBox
@@ -1206,9 +1205,8 @@ namespace ObdaLin.Controls
 			}
 			else
 			{
-				// Multi-row reload repeats the last move method and calls the event directly,
-				// without checking whether it has a subscriber.
-				LoadBlock(this,new LoadBlockEventArgs(_LoadMethod));
+				// Multi-row reload repeats the last move method.
+				OnLoadBlock(new LoadBlockEventArgs(_LoadMethod));
 			}
 		}
 

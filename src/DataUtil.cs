@@ -316,9 +316,9 @@ namespace ObdaLin.Controls
             switch (dataType)
             {
                 case tagDataType.Boolean:
-                    // A yes/no field holds one character. Once the text is longer than one, every
-                    // key is refused.
-                    if (text.Length > 1)
+                    // A yes/no field holds one character. Once it holds one that is not selected
+                    // for typing over, every key is refused.
+                    if (text.Length - textBox.SelectionLength >= 1)
                         return true;
                     string ynType = "YNyn";
                     if (ynType.IndexOf(Convert.ToString(KeyChar)) > -1)

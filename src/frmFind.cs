@@ -127,6 +127,7 @@ namespace ObdaLin.Controls
 			// 
 			// cbBox1
 			// 
+			this.cbBox1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cbBox1.Items.AddRange(new object[] {
 														"(=)等于",
 														"(!=)不等于",
@@ -141,6 +142,7 @@ namespace ObdaLin.Controls
 			// 
 			// cbBox2
 			// 
+			this.cbBox2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cbBox2.Items.AddRange(new object[] {
 														"OR",
 														"AND"});
@@ -252,8 +254,8 @@ namespace ObdaLin.Controls
 				// same order as the table rows added in the constructor.
 				string Comparison = this.cbBox1.Text.Trim();
 				// Comparison items have the form "(op)label", and this keeps the text between the
-				// parentheses. For "(>=)..." IndexOf(")") is 3, so Substring(1,2) gives ">=". Text
-				// with no ")" makes the length negative and Substring throws.
+				// parentheses. For "(>=)..." IndexOf(")") is 3, so Substring(1,2) gives ">=". Both
+				// boxes are lists, so only their own items reach the SQL.
 				Comparison = Comparison.Substring(1,Comparison.IndexOf(")")-1);
 				// The first column holds the connector (OR/AND). GetSql ignores it on the first
 				// row.

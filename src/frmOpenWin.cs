@@ -218,13 +218,13 @@ namespace ObdaLin.Controls
 				DataRow drNew;
 				if (this.PostCurRow>-1)
 				{
-					// The binding position is used as an index into DataTable.Rows, so it must
-					// match the table's row order. When it is -1, nothing is copied.
+					// The binding position indexes the table's view, which the grid sorts. When it
+					// is -1, nothing is copied.
 					this.PostCurRow = cntView.BindingPosition ;
 					if (this.PostCurRow>-1)
 					{ 
 						drNew = dtAdd.NewRow();
-						drNew.ItemArray = cntView.ExchTable.DataTable.Rows[PostCurRow].ItemArray;
+						drNew.ItemArray = cntView.ExchTable.DataTable.DefaultView[PostCurRow].Row.ItemArray;
 						dtAdd.Rows.Add(drNew);
 					}
 				}

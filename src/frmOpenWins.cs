@@ -290,11 +290,11 @@ namespace ObdaLin.Controls
 			get
 			{
 				ExchTable ET=new ExchTable();
-				DataTable TMP=_DT.Clone();
+				DataTable TMP=(_DT==null)?new DataTable():_DT.Clone();
 				if (this.PostCurRow>-1)
 				{
 					DataRow NewRow=TMP.NewRow();
-					NewRow.ItemArray=_DT.Rows[this.PostCurRow].ItemArray;
+					NewRow.ItemArray=_DT.DefaultView[this.PostCurRow].Row.ItemArray;
 					TMP.Rows.Add(NewRow);
 				}
 				ET.DataTable=TMP;

@@ -109,6 +109,10 @@ namespace ObdaLin.Controls.Tests
 				list.Items[1].Selected = true;
 				Ui.Click(ff, "btDel");
 				Assert.Equal("a >= 'O''Neil' OR (b <= '9')", ff.GetSql());
+				// Text that is not one of the boxes' items is not taken.
+				Ui.Find<ComboBox>(ff, "cbBox2").Text = "XOR";
+				Query(ff, 0, "=", "x");
+				Assert.Equal("a >= 'O''Neil' OR (b <= '9') OR (a = 'x')", ff.GetSql());
 				ff.Dispose();
 			});
 		}
