@@ -40,6 +40,10 @@ namespace ObdaLin.Controls {
                 if(components != null) {
                     components.Dispose();
                 }
+                toolTip.Dispose();
+                if(m_bmpOffscreen != null) {
+                    m_bmpOffscreen.Dispose();
+                }
             }
             base.Dispose( disposing );
         }
@@ -112,6 +116,7 @@ namespace ObdaLin.Controls {
             if(_faceStyle == tagFaceStyle.Color) {
                 lbrush = new System.Drawing.Drawing2D.LinearGradientBrush(ClientRectangle, Color.White, Color.Silver, 90f);
                 g.FillRectangle(lbrush, ClientRectangle);
+                lbrush.Dispose();
             }
             Rectangle Ret = ClientRectangle;
             System.Drawing.PointF start = new System.Drawing.PointF(Ret.Width / 2, Ret.X + 3);
@@ -140,11 +145,13 @@ namespace ObdaLin.Controls {
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e) {
             _mouseDown = true;
             Invalidate();
+            base.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e) {
             _mouseDown=false;
             Invalidate();
+            base.OnMouseUp(e);
         }
 
         /// <summary>
@@ -155,6 +162,10 @@ namespace ObdaLin.Controls {
         protected override void OnSizeChanged(System.EventArgs e) {
             if(_width != 0) {
                 Width = _width;
+            }
+            if(m_bmpOffscreen != null) {
+                m_bmpOffscreen.Dispose();
+                m_bmpOffscreen = null;
             }
             base.OnSizeChanged(e);                    
         }
@@ -181,8 +192,8 @@ namespace ObdaLin.Controls {
         /// Designer preview: gradient face plus image or text, with no hover or press effects.
         /// </summary>
         private void DrawDesign(Graphics g) {
-            // The bitmap is sized from the client area at the first paint only; later size changes
-            // keep drawing into that same bitmap.
+            // The bitmap is sized from the client area at the first paint after each size change,
+            // which drops the old one (OnSizeChanged).
             if(m_bmpOffscreen == null) {        // Lazy create the offscreen Bitmap
                 m_bmpOffscreen = new Bitmap(ClientSize.Width, ClientSize.Height);
             }
@@ -193,6 +204,7 @@ namespace ObdaLin.Controls {
             System.Drawing.Drawing2D.LinearGradientBrush lbrush = 
                     new System.Drawing.Drawing2D.LinearGradientBrush(ClientRectangle, Color.White, Color.Silver, _angle);
             gxOff.FillRectangle(lbrush, ClientRectangle);
+            lbrush.Dispose();
             if(_image != null) {
                 int iX = (Width - _image.Width) / 2;
                 int iY = (Height - _image.Height) / 2;
@@ -202,6 +214,7 @@ namespace ObdaLin.Controls {
                 // keys are equal, so only that exact colour is dropped.
                 imageAttr.SetColorKey(BackgroundImageColor(_image),BackgroundImageColor(_image));
                 gxOff.DrawImage(_image,ret,0,0,_image.Width,_image.Height,GraphicsUnit.Pixel,imageAttr);
+                imageAttr.Dispose();
             }
             else if(_BtnText != null) {
                 DrawText(gxOff);
@@ -210,6 +223,7 @@ namespace ObdaLin.Controls {
             rect.Width = rect.Width - 1;
             rect.Height = rect.Height - 1;
             g.DrawImage(m_bmpOffscreen,0,0);
+            gxOff.Dispose();
         }
 
         private void DrawText(Graphics gxOff) {
@@ -278,6 +292,7 @@ namespace ObdaLin.Controls {
                                 lbrush = new System.Drawing.Drawing2D.LinearGradientBrush(ClientRectangle, Color.White, Color.Silver, _angle);
                             }
                             gxOff.FillRectangle(lbrush, ClientRectangle);
+                            lbrush.Dispose();
                             break;
                         default:
                             System.Drawing.SolidBrush sbrush;
@@ -303,6 +318,7 @@ namespace ObdaLin.Controls {
                                 sbrush = new System.Drawing.SolidBrush(Parent.BackColor);
                             }
                             gxOff.FillRectangle(sbrush, ClientRectangle);
+                            sbrush.Dispose();
                             break;
                     }
 
@@ -336,6 +352,7 @@ namespace ObdaLin.Controls {
                             gxOff.DrawImage(_image,ret2,0,0,_image.Width,_image.Height,GraphicsUnit.Pixel,imageAttr2);
                         }
                         gxOff.DrawImage(_image,ret,0,0,_image.Width,_image.Height,GraphicsUnit.Pixel,imageAttr);
+                        imageAttr.Dispose();
                     }
                     else if(_BtnText != null) {
                         DrawText(gxOff);
@@ -346,7 +363,7 @@ namespace ObdaLin.Controls {
                     ret = ClientRectangle;
                     ret.Width = ret.Width - 1;
                     ret.Height = ret.Height - 1;
-                    gxOff.DrawRectangle(new Pen(Color.SteelBlue),ret);
+                    gxOff.DrawRectangle(Pens.SteelBlue,ret);
                     // Flat style draws white lines on the top and left edges when hovered and on
                     // the bottom and right edges when pressed, to fake a bevel.
                     if(FlatStyle == tagFlatStyle.Flat) {
@@ -355,17 +372,18 @@ namespace ObdaLin.Controls {
                         System.Drawing.PointF p3 = new System.Drawing.PointF(0,ret.Height);
                         System.Drawing.PointF p4 = new System.Drawing.PointF(ret.Width,ret.Height);
                         if(_mouseDown) {
-                            gxOff.DrawLine(new Pen(Color.White),p2,p4);
-                            gxOff.DrawLine(new Pen(Color.White),p3,p4);
+                            gxOff.DrawLine(Pens.White,p2,p4);
+                            gxOff.DrawLine(Pens.White,p3,p4);
                         }
                         else {
-                            gxOff.DrawLine(new Pen(Color.White),p1,p2);
-                            gxOff.DrawLine(new Pen(Color.White),p1,p3);
+                            gxOff.DrawLine(Pens.White,p1,p2);
+                            gxOff.DrawLine(Pens.White,p1,p3);
                         }
                     }
                 }
 
                 g.DrawImage(m_bmpOffscreen,0,0);
+                gxOff.Dispose();
             }
         }
 
@@ -408,6 +426,7 @@ namespace ObdaLin.Controls {
                                 lbrush = new System.Drawing.Drawing2D.LinearGradientBrush(ClientRectangle, Color.White, Color.Silver, _angle);
                             }
                             gxOff.FillRectangle(lbrush, ClientRectangle);
+                            lbrush.Dispose();
                             break;
                         default:
                             System.Drawing.SolidBrush sbrush;
@@ -431,6 +450,7 @@ namespace ObdaLin.Controls {
                                 sbrush = new System.Drawing.SolidBrush(Parent.BackColor);
                             }
                             gxOff.FillRectangle(sbrush, ClientRectangle);
+                            sbrush.Dispose();
                             break;
                     }
 
@@ -459,37 +479,40 @@ namespace ObdaLin.Controls {
                             gxOff.DrawImage(_image,ret2,0,0,_image.Width,_image.Height,GraphicsUnit.Pixel,imageAttr2);
                         }
                         gxOff.DrawImage(_image,ret,0,0,_image.Width,_image.Height,GraphicsUnit.Pixel,imageAttr);
+                        imageAttr.Dispose();
                     }
                     if(_intRect) {
                         ret = ClientRectangle;
                         ret.Width = ret.Width - 1;
                         ret.Height = ret.Height - 1;
-                        gxOff.DrawRectangle(new Pen(Color.SteelBlue),ret);
+                        gxOff.DrawRectangle(Pens.SteelBlue,ret);
                         if(FlatStyle == tagFlatStyle.Flat) {
                             System.Drawing.PointF p1 = new System.Drawing.PointF(0,0);
                             System.Drawing.PointF p2 = new System.Drawing.PointF(ret.Width,0);
                             System.Drawing.PointF p3 = new System.Drawing.PointF(0,ret.Height);
                             System.Drawing.PointF p4 = new System.Drawing.PointF(ret.Width,ret.Height);
                             if(_mouseDown) {
-                                gxOff.DrawLine(new Pen(Color.White),p2,p4);
-                                gxOff.DrawLine(new Pen(Color.White),p3,p4);
+                                gxOff.DrawLine(Pens.White,p2,p4);
+                                gxOff.DrawLine(Pens.White,p3,p4);
                             }
                             else {
-                                gxOff.DrawLine(new Pen(Color.White),p1,p2);
-                                gxOff.DrawLine(new Pen(Color.White),p1,p3);
+                                gxOff.DrawLine(Pens.White,p1,p2);
+                                gxOff.DrawLine(Pens.White,p1,p3);
                             }
                         }
                     }
 
                 g.DrawImage(m_bmpOffscreen,0,0);
+                gxOff.Dispose();
             }
         }
 
         private Color BackgroundImageColor(Image image) {
             // Copies the image into a new Bitmap so GetPixel works whatever Image subclass was
             // passed.
-            Bitmap bmp = new Bitmap(image);
-            return(bmp.GetPixel(0,0));
+            using(Bitmap bmp = new Bitmap(image)) {
+                return(bmp.GetPixel(0,0));
+            }
         }
 
         protected override void OnClick(System.EventArgs e) {

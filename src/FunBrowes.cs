@@ -132,7 +132,7 @@ namespace ObdaLin.Controls
             // is true only when Yes is chosen.
             DialogResult dr = MessageBox.Show("確定刪除", "刪除",
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question,
-                MessageBoxDefaultButton.Button2, MessageBoxOptions.DefaultDesktopOnly);
+                MessageBoxDefaultButton.Button2);
             bool flgDel = false ;
             if (dr == DialogResult.Yes)
                 flgDel = true;
@@ -678,7 +678,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     baseform.dataBrow.PreInsert();
                 }
@@ -701,7 +701,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     baseform.dataBrow.PreUpdate();
                 }
@@ -723,7 +723,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     // Delete goes straight to DataDelete here. DeleteAsk is not called on this
                     // path, so any confirmation is left to the host or to dataBrow.
@@ -781,7 +781,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     baseform.dataBrow.DBMove(tagDBMoveMethod.First);
                 }
@@ -799,7 +799,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     baseform.dataBrow.DBMove(tagDBMoveMethod.Previous);
                 }
@@ -817,7 +817,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     baseform.dataBrow.DBMove(tagDBMoveMethod.Next);
                 }
@@ -835,7 +835,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     baseform.dataBrow.DBMove(tagDBMoveMethod.Last);
                 }
@@ -875,7 +875,8 @@ namespace ObdaLin.Controls
         private void btnExit_Click(object sender, System.EventArgs e)
         {
             // Subscribers are told about Exit before the form closes, so they still see a live
-            // form. The control disposes itself afterwards even when it has no parent form.
+            // form. Without a parent form the control disposes itself; a form that closes
+            // disposes it, and one that stays open keeps it.
             FunButtonsEventArgs befriendCmsArgs = new FunButtonsEventArgs(FunButtonsEventType.Exit);
             if (ButtonClickEvent !=null)
             {
@@ -885,7 +886,8 @@ namespace ObdaLin.Controls
             {
                 this.ParentForm.Close();
             }
-            this.Dispose();
+            else
+                this.Dispose();
         }
 		#endregion
    
@@ -1045,7 +1047,7 @@ namespace ObdaLin.Controls
             if (!befriendCmsArgs.ClickOK)
             {
                 BaseBrow baseform = this.GetBaseForm();
-                if (baseform.dataBrow != null)
+                if (baseform != null && baseform.dataBrow != null)
                 {
                     baseform.dataBrow.ReLoad();
                 }

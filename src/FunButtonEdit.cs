@@ -38,8 +38,8 @@ namespace ObdaLin.Controls
                     if (service.ShowDialog(funProperty) == System.Windows.Forms.DialogResult.OK)
                     {
                         value = funProperty.Custom;
-                        return value;
                     }
+                    funProperty.Dispose();
                 }
             }
             return value;

@@ -15,7 +15,7 @@ namespace ObdaLin.Controls
 	public class FunButtons : UserControl
 	{
 		#region 初始化各类参数
-		private static readonly FunbarRange defaultFunbarRange = new FunbarRange();		//Property Value
+		private static readonly FunbarRange defaultFunbarRange = new FunbarRange("", "111111111111111111111", "", "", "");		//Property Value: every button, no menus
 		private Panel pnlSeaple1;
 		private Panel pnlButtons;
 		private Button btnExit;
@@ -198,8 +198,7 @@ namespace ObdaLin.Controls
 				"刪除",
 				MessageBoxButtons.YesNo, 
 				MessageBoxIcon.Question,
-				MessageBoxDefaultButton.Button2,
-				MessageBoxOptions.DefaultDesktopOnly);
+				MessageBoxDefaultButton.Button2);
 			
 			bool flag = false;
 			if (res==DialogResult.Yes)
@@ -374,7 +373,7 @@ namespace ObdaLin.Controls
 			this.btnExit.Location = new System.Drawing.Point(624, 0);
 			this.btnExit.Name = "btnExit";
 			this.btnExit.Size = new System.Drawing.Size(28, 28);
-			this.btnExit.TabIndex = 20;
+			this.btnExit.TabIndex = 21;
 			this.btnExit.Text = "userButton17";
 			this.btnExit.ToolTipText = null;
 			this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
@@ -389,7 +388,7 @@ namespace ObdaLin.Controls
 			this.btnLanguage.Name = "btnLanguage";
 			this.btnLanguage.Size = new System.Drawing.Size(38, 28);
 			this.btnLanguage.Style = ObdaLin.Framework.tagBtnStyle.NoEnter;
-			this.btnLanguage.TabIndex = 19;
+			this.btnLanguage.TabIndex = 20;
 			this.btnLanguage.Text = "userButton17";
 			this.btnLanguage.ToolTipText = null;
 			this.btnLanguage.Click += new System.EventHandler(this.btnLanguage_Click);
@@ -404,7 +403,7 @@ namespace ObdaLin.Controls
 			this.btnHelp.Name = "btnHelp";
 			this.btnHelp.Size = new System.Drawing.Size(38, 28);
 			this.btnHelp.Style = ObdaLin.Framework.tagBtnStyle.NoEnter;
-			this.btnHelp.TabIndex = 18;
+			this.btnHelp.TabIndex = 19;
 			this.btnHelp.Text = "userButton16";
 			this.btnHelp.ToolTipText = null;
 			this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
@@ -432,7 +431,7 @@ namespace ObdaLin.Controls
 			this.btnUndo.Location = new System.Drawing.Point(513, 0);
 			this.btnUndo.Name = "btnUndo";
 			this.btnUndo.Size = new System.Drawing.Size(28, 28);
-			this.btnUndo.TabIndex = 17;
+			this.btnUndo.TabIndex = 18;
 			this.btnUndo.Text = "userButton15";
 			this.btnUndo.ToolTipText = null;
 			this.btnUndo.Click += new System.EventHandler(this.btnUndo_Click);
@@ -941,6 +940,8 @@ namespace ObdaLin.Controls
 							index++;
 						}
 					}
+					// The next edit takes a new snapshot.
+					mSaveState="";
 				}
 			}
 		}
@@ -977,7 +978,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					if(ParentFace.SelectTabControl!=null)
 					{
@@ -1007,7 +1008,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					ParentFace.SelectDataConH.PreUpdate();
 				}
@@ -1025,7 +1026,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					if(ParentFace.SelectTabControl!=null)
 					{
@@ -1047,7 +1048,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConD!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConD!=null)
 				{
 					if(ParentFace.SelectDataCon!=null)
 					{
@@ -1067,7 +1068,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConD!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConD!=null)
 				{
 					if(ParentFace.SelectDataCon!=null)
 					{
@@ -1087,7 +1088,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConD!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConD!=null)
 				{
 					if(ParentFace.SelectDataCon!=null)
 					{
@@ -1148,7 +1149,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					ParentFace.SelectDataConH.DataDoSure();
 				}
@@ -1177,7 +1178,7 @@ namespace ObdaLin.Controls
 				// With a header control, the header moves and the detail follows with the same
 				// step. Without one, only the detail moves. The same pattern is used by the next
 				// three navigation buttons.
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					ParentFace.SelectDataConH.DBMove(tagDBMoveMethod.First);
 					if(ParentFace.SelectDataConD!=null)
@@ -1185,7 +1186,7 @@ namespace ObdaLin.Controls
 						ParentFace.SelectDataConD.DBMove(tagDBMoveMethod.First);
 					}
 				}
-				else
+				else if(ParentFace!=null)
 				{
 					if(ParentFace.SelectDataConD!=null)
 					{
@@ -1205,7 +1206,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					ParentFace.SelectDataConH.DBMove(tagDBMoveMethod.Previous);
 					if(ParentFace.SelectDataConD!=null)
@@ -1213,7 +1214,7 @@ namespace ObdaLin.Controls
 						ParentFace.SelectDataConD.DBMove(tagDBMoveMethod.Previous);
 					}
 				}
-				else
+				else if(ParentFace!=null)
 				{
 					if(ParentFace.SelectDataConD!=null)
 					{
@@ -1233,7 +1234,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					ParentFace.SelectDataConH.DBMove(tagDBMoveMethod.Next);
 					if(ParentFace.SelectDataConD!=null)
@@ -1241,7 +1242,7 @@ namespace ObdaLin.Controls
 						ParentFace.SelectDataConD.DBMove(tagDBMoveMethod.Next);
 					}
 				}
-				else
+				else if(ParentFace!=null)
 				{
 					if(ParentFace.SelectDataConD!=null)
 					{
@@ -1261,7 +1262,7 @@ namespace ObdaLin.Controls
 			if(!arg.ClickOK)
 			{
 				BaseForm ParentFace = GetBaseForm();
-				if(ParentFace.SelectDataConH!=null)
+				if(ParentFace!=null && ParentFace.SelectDataConH!=null)
 				{
 					ParentFace.SelectDataConH.DBMove(tagDBMoveMethod.Last);
 					if(ParentFace.SelectDataConD!=null)
@@ -1269,7 +1270,7 @@ namespace ObdaLin.Controls
 						ParentFace.SelectDataConD.DBMove(tagDBMoveMethod.Last);
 					}
 				}
-				else
+				else if(ParentFace!=null)
 				{
 					if(ParentFace.SelectDataConD!=null)
 					{
@@ -1292,7 +1293,7 @@ namespace ObdaLin.Controls
 				if(!arg.ClickOK)
 				{
 					BaseForm ParentFace = GetBaseForm();
-					if(ParentFace.SelectDataCon!=null)
+					if(ParentFace!=null && ParentFace.SelectDataCon!=null)
 					{
 						ParentFace.SelectDataCon.DataUpdate();
 					}
@@ -1313,7 +1314,7 @@ namespace ObdaLin.Controls
 				if(!arg.ClickOK)
 				{
 					BaseForm ParentFace = GetBaseForm();
-					if(ParentFace.SelectDataCon!=null)
+					if(ParentFace!=null && ParentFace.SelectDataCon!=null)
 					{
 						ParentFace.SelectDataCon.DataUndo();
 					}
@@ -1351,13 +1352,14 @@ namespace ObdaLin.Controls
 			{
 				this.ButtonClick(this, arg);
 			}
-			// The host is notified first, then the owning form is closed, and then the toolbar
-			// disposes itself even if no form was found.
+			// The host is notified first, then the owning form is closed, which disposes the
+			// toolbar unless the close is cancelled; with no form the toolbar disposes itself.
 			if(this.ParentForm!=null)
 			{
 				this.ParentForm.Close();
 			}
-			this.Dispose();
+			else
+				this.Dispose();
 		}
 		#endregion
 

@@ -72,8 +72,10 @@ namespace ObdaLin.Controls
 
         private void btnAppend_Click(object sender, EventArgs e)
         {
-            // Both key and caption are required. Empty input is ignored without a message.
-            if ((this.txbKey.Text != "") && (this.txbMnCaption.Text != ""))
+            // Both key and caption are required, and neither may hold the ',' or ';' that
+            // separate the stored entries. Such input is ignored without a message.
+            if ((this.txbKey.Text != "") && (this.txbMnCaption.Text != "")
+                && (this.txbKey.Text + this.txbMnCaption.Text).IndexOfAny(new char[] { ',', ';' }) < 0)
             {
                 string text = this.txbKey.Text;
                 for (int i = 0; i < this._menu.Count; i++)

@@ -57,9 +57,9 @@ namespace ObdaLin.Controls
             set
             {
                 _funVisibleStr = value;
-                // funButtons is null on a default-constructed struct, so setting FunVisibleStr
-                // there throws; a null value also throws here once the array exists.
-                for (int i = 0; i < funButtons.GetLength(0); i++)
+                // funButtons is null on a default-constructed struct, which keeps only the string;
+                // a null value throws here once the array exists.
+                for (int i = 0; funButtons != null && i < funButtons.GetLength(0); i++)
                 {
                     // Each character is the visibility flag of the button at the same index; a
                     // shorter string leaves the remaining buttons at their previous flag. For
@@ -126,9 +126,9 @@ namespace ObdaLin.Controls
         private ArrayList GetMenuStr(string menuStr)
         {
             ArrayList menms = new ArrayList();
-            // Split throws on a null string; an unknown menu letter in GetMenuArray reaches this
-            // with an empty string and yields an empty list.
-            string[] strArray = menuStr.Split(';');
+            // A null string (a default-constructed value) or an unknown menu letter in
+            // GetMenuArray yields an empty list.
+            string[] strArray = (menuStr ?? "").Split(';');
             for (int i = 0; i < strArray.Length; i++)
             {
                 // Empty entries from the trailing separator or doubled semicolons are dropped, so

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
+using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -62,16 +63,73 @@ namespace ObdaLin.Controls.Tests
 					fb.IsEdit = false;
 					Assert.True(Ui.Find<Control>(fb, "btnHUpdate").Enabled);
 					Assert.False(Ui.Find<Control>(fb, "btnSure").Enabled);
+					// The next edit keeps what the host changed in between.
+					fb.ButtonEnabled(FunButtonsEventType.Sure, true);
+					fb.IsEdit = true;
+					fb.IsEdit = false;
+					Assert.True(Ui.Find<Control>(fb, "btnSure").Enabled);
 
 					string clicked = "";
 					fb.ButtonClick += delegate (object s, FunButtonsEventArgs e) { clicked += e.EventType + ","; };
+					// On a form that is not a BaseForm nothing but the event follows a click.
+					Ui.Click(fb, "btnMFirst");
 					Ui.Click(fb, "btnFailed");
 					Ui.Click(fb, "btnLanguage");
 					Ui.Click(fb, "btnReInsert");
-					Assert.Equal("Failed,Language,ReInsert,", clicked);
+					Assert.Equal("MoveFirst,Failed,Language,ReInsert,", clicked);
+					FunBrowes fbr = new FunBrowes();
+					form.Controls.Add(fbr);
+					Ui.Click(fbr, "btnHInsert");
 					Assert.False(Ui.Find<Control>(fb, "btnHUpdate").Enabled);
 					Ui.Click(fb, "btnExit");
 					Assert.True(form.IsDisposed);
+					// A toolbar left at its default shows every button but the empty menus.
+					form = new Form();
+					form.Controls.Add(new FunButtons());
+					form.Show();
+					form.Refresh();
+					Ui.Pump();
+					Assert.True(Shown((FunButtons)form.Controls[0], "btnSave"));
+					Assert.False(Shown((FunButtons)form.Controls[0], "btnOther"));
+					Assert.Empty(Ui.Messages);
+				}
+				finally { form.Dispose(); }
+			});
+		}
+
+		[Fact]
+		public void AButtonRaisesItsMouseEventsAndIsDrawnWholeAfterAResize()
+		{
+			Ui.Run(delegate
+			{
+				Form form = new Form();
+				Button b = new Button();
+				b.BtnText = "存";
+				form.Controls.Add(b);
+				form.Show();
+				try
+				{
+					string seen = "";
+					b.MouseDown += delegate { seen += "down,"; };
+					b.MouseUp += delegate { seen += "up,"; };
+					MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+					Ui.Call(b, "OnMouseDown", e);
+					Ui.Call(b, "OnMouseUp", e);
+					Assert.Equal("down,up,", seen);
+					Func<Bitmap> paint = delegate
+					{
+						Bitmap bmp = new Bitmap(b.Width, b.Height);
+						using (Graphics g = Graphics.FromImage(bmp))
+						{
+							g.Clear(Color.Magenta);
+							Ui.Call(b, "OnPaint", new PaintEventArgs(g, b.ClientRectangle));
+						}
+						return bmp;
+					};
+					paint().Dispose();
+					b.Width = 60;
+					using (Bitmap wide = paint())
+						Assert.NotEqual(Color.Magenta.ToArgb(), wide.GetPixel(50, 14).ToArgb());
 				}
 				finally { form.Dispose(); }
 			});
@@ -126,6 +184,10 @@ namespace ObdaLin.Controls.Tests
 					Ui.Find<TextBox>(dlg, "txbPrjCaption").Text = "新";
 					Ui.Find<TextBox>(dlg, "txbKey").Text = "A2";
 					Ui.Find<TextBox>(dlg, "txbMnCaption").Text = "复制";
+					Ui.Click(dlg, "btnAppend");
+					// A caption with the entries' separator is not taken.
+					Ui.Find<TextBox>(dlg, "txbKey").Text = "A3";
+					Ui.Find<TextBox>(dlg, "txbMnCaption").Text = "复,制";
 					Ui.Click(dlg, "btnAppend");
 					System.Windows.Forms.Button ok = Ui.Find<System.Windows.Forms.Button>(dlg, "btnOK");
 					Assert.Equal("OK", ok.Text);
