@@ -498,16 +498,15 @@ namespace ObdaLin.Controls
 			const int wmKeyDown = 256;
 			const int wmSysKeyDown = 260;
 			// Enter and Tab on the grid itself go to the next cell (an input box moves on its own
-			// Enter or Tab, which reaches here too); Enter is still passed on to the base handler,
-			// Tab goes no further, so Mono's grid does not move once more. The other keys listed
-			// get no handling of their own here.
+			// Enter or Tab, which reaches here too); neither goes further, so the base grid does
+			// not move once more. The other keys listed get no handling of their own here.
 			if ((msg.Msg == wmKeyDown) || (msg.Msg == wmSysKeyDown))
 			{ 	
 				Keys	k = keyData;
 				switch (k)
 				{
 					case  Keys.Enter:
-						if (msg.HWnd == this.Handle) this.SetNextCurrentCell();
+						if (msg.HWnd == this.Handle) { this.SetNextCurrentCell(); return true; }
 					break;
 					case  Keys.Tab:
 						if (msg.HWnd == this.Handle) this.SetNextCurrentCell();

@@ -529,6 +529,7 @@ namespace ObdaLin.Controls
 				{
 					components.Dispose();
 				}
+				toolTip.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -656,6 +657,7 @@ namespace ObdaLin.Controls
 		protected override void OnResize(EventArgs e)
 		{
 			Invalidate();
+			base.OnResize(e);
 		}
 
 		private void textBox_KeyPress(object sender, KeyPressEventArgs e)
@@ -692,8 +694,8 @@ namespace ObdaLin.Controls
 							}
 						}
 						frmInputTextEdt.Close();
-						frmInputTextEdt.Dispose() ;
 					}
+					frmInputTextEdt.Dispose() ;
 					break;
 
 			}		
@@ -881,10 +883,9 @@ namespace ObdaLin.Controls
 
 			// No empty
 			bool wIsKeyColumn = false ;
-			// A column counts as a key when its lower-cased name occurs anywhere in KeyList. This
-			// is a substring match, so a name contained within another key's name also matches.
+			// A column counts as a key when its lower-cased name is one of KeyList's names.
 			string temp = _DataContainer.KeyList.ToLower() ;
-			if (temp.IndexOf(_DataColumnName.ToLower())>-1)
+			if (Array.IndexOf(temp.Split(','), _DataColumnName.ToLower())>-1)
 			{
 				// Key columns have DataAllowBlank forced to true, and this property is persisted
 				// on the control, so key columns stay in the non-empty check on every later
@@ -900,15 +901,14 @@ namespace ObdaLin.Controls
 				switch (_DataType)
 				{
 					case tagDataType.Integer :
-						// Convert.ToInt32 throws on non-numeric or blank text, and this sits
-						// outside the try block below, so such text is not caught here.
-						if (Convert.ToInt32(DataText)==0)
+						// Blank text is empty as zero is; Convert.ToInt32 throws on it.
+						if (DataText.Trim().Length==0 || Convert.ToInt32(DataText)==0)
 						{
 							wIsEmpty= true ;
 						}
 						break ;
 					case tagDataType.Decimal :
-						if (Convert.ToDecimal(DataText)==0)
+						if (DataText.Trim().Length==0 || Convert.ToDecimal(DataText)==0)
 						{
 							wIsEmpty= true ;
 						}
@@ -1306,6 +1306,7 @@ namespace ObdaLin.Controls
 		private string _toolTipText = "" ;
 		protected override void OnEnter(EventArgs e)
 		{
+			base.OnEnter(e);
 			if (_DataContainer == null)
 				return ;
 			if (_DataType == ObdaLin.Framework.tagDataType.YesNo)

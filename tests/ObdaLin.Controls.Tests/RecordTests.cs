@@ -168,13 +168,17 @@ namespace ObdaLin.Controls.Tests
 					tb.Text = text;
 					Press(f, Keys.Tab);
 				};
-				typeTab("8");
-				Assert.Empty(Ui.Messages);
-				Assert.Equal(1, f.grdD.CurrentCell.ColumnNumber);
-				// An empty 料号 is not left (OK gives it the focus back, as the window manager
-				// does); the row is saved past its last cell.
+				// An empty 项次 or 料号 is not left (OK gives it the focus back, as the window
+				// manager does); the row is saved past its last cell.
 				typeTab("");
-				Assert.Equal(new[] { "料号 不能为空!!" }, Ui.Messages);
+				Assert.Equal(new[] { "项次 不能为空!!" }, Ui.Messages);
+				Assert.Equal(0, f.grdD.CurrentCell.ColumnNumber);
+				CellBox(f).Focus();
+				typeTab("8");
+				Assert.Single(Ui.Messages);
+				Assert.Equal(1, f.grdD.CurrentCell.ColumnNumber);
+				typeTab("");
+				Assert.Equal(new[] { "项次 不能为空!!", "料号 不能为空!!" }, Ui.Messages);
 				Assert.Equal(1, f.grdD.CurrentCell.ColumnNumber);
 				CellBox(f).Focus();
 				typeTab("P8");
@@ -358,6 +362,13 @@ namespace ObdaLin.Controls.Tests
 				Assert.Equal(6, dt.Columns["code"].MaxLength);
 				Assert.Equal(typeof(decimal), dt.Columns["amt"].DataType);
 				Assert.Equal(typeof(DateTime), dt.Columns["day"].DataType);
+				// With no table, or a table without data, there is nothing to insert or edit.
+				DataContainer dc3 = new DataContainer();
+				f.Controls.Add(dc3);
+				Assert.False(dc3.PreInsert());
+				dc3.ExchTable = new ExchTable();
+				dc3.PreUpdate();
+				Assert.False(dc3.PreInsert());
 			});
 		}
 	}
