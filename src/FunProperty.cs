@@ -77,15 +77,14 @@ namespace ObdaLin.Controls
             if ((this.txbKey.Text != "") && (this.txbMnCaption.Text != "")
                 && (this.txbKey.Text + this.txbMnCaption.Text).IndexOfAny(new char[] { ',', ';' }) < 0)
             {
-                string text = this.txbKey.Text;
                 for (int i = 0; i < this._menu.Count; i++)
                 {
                     string[] strArray = ((string) this._menu[i]).Split(new char[] { ',' });
                     // Keys must be unique within the current list, so a duplicate is refused and
                     // the key is shown.
-                    if (text == strArray[0])
+                    if (this.txbKey.Text == strArray[0])
                     {
-                        MessageBox.Show("Key:" + text);
+                        MessageBox.Show("Key:" + this.txbKey.Text);
                         return;
                     }
                 }
@@ -97,11 +96,10 @@ namespace ObdaLin.Controls
 
         private void btnDelete_Click(object sender, EventArgs e)
         {
-            string text = this.txbKey.Text;
             for (int i = 0; i < this._menu.Count; i++)
             {
                 string[] strArray = ((string) this._menu[i]).Split(new char[] { ',' });
-                if (text == strArray[0])
+                if (this.txbKey.Text == strArray[0])
                 {
                     this._menu.RemoveAt(i);
                 }
@@ -119,10 +117,10 @@ namespace ObdaLin.Controls
             string funVs = "";
             for (int i = 0; i < this.clbButtons.Items.Count; i++)
             {
-                string a = this.clbButtons.Items[i].ToString();
+                string buttonName = this.clbButtons.Items[i].ToString();
                 for (int j = 0; j < this._funButtons.GetLength(0); j++)
                 {
-                    if (a == this._funButtons[j][0])
+                    if (buttonName == this._funButtons[j][0])
                     {
                         this._funButtons[i][1] = this.clbButtons.GetItemChecked(i) ? "1" : "0";
                         funVs = funVs + this._funButtons[i][1];
@@ -156,11 +154,10 @@ namespace ObdaLin.Controls
         {
             if ((this.txbKey.Text != "") && (this.txbMnCaption.Text != ""))
             {
-                string menuKey = this._menuKey;
                 for (int i = 0; i < this._menu.Count; i++)
                 {
                     string[] strArray = ((string) this._menu[i]).Split(new char[] { ',' });
-                    if (menuKey == strArray[0])
+                    if (this._menuKey == strArray[0])
                     {
                         this._menu[i] = this.txbKey.Text + "," + this.txbMnCaption.Text + "," + this.chbEnable.Checked.ToString();
                     }
@@ -255,44 +252,44 @@ namespace ObdaLin.Controls
             this.tabControl1.Location = new Point(5, 5);
             this.tabControl1.Name = "tabControl1";
             this.tabControl1.SelectedIndex = 0;
-            this.tabControl1.Size = new Size(0x1bb, 0xf8);
+            this.tabControl1.Size = new Size(443, 248);
             this.tabControl1.TabIndex = 0;
             this.tabPage1.Controls.Add(this.btnUAll);
             this.tabPage1.Controls.Add(this.btnAll);
             this.tabPage1.Controls.Add(this.txbPrjCaption);
             this.tabPage1.Controls.Add(this.label3);
             this.tabPage1.Controls.Add(this.clbButtons);
-            this.tabPage1.Location = new Point(4, 0x15);
+            this.tabPage1.Location = new Point(4, 21);
             this.tabPage1.Name = "tabPage1";
-            this.tabPage1.Size = new Size(0x1b3, 0xdf);
+            this.tabPage1.Size = new Size(435, 223);
             this.tabPage1.TabIndex = 0;
             this.tabPage1.Text = "SelectButtons";
-            this.btnUAll.Location = new Point(0x144, 0x98);
+            this.btnUAll.Location = new Point(324, 152);
             this.btnUAll.Name = "btnUAll";
-            this.btnUAll.Size = new Size(0x5e, 0x17);
+            this.btnUAll.Size = new Size(94, 23);
             this.btnUAll.TabIndex = 4;
             this.btnUAll.Text = "UnSelect All";
             this.btnUAll.Click += new EventHandler(this.btnUAll_Click);
-            this.btnAll.Location = new Point(0x146, 0x76);
+            this.btnAll.Location = new Point(326, 118);
             this.btnAll.Name = "btnAll";
-            this.btnAll.Size = new Size(0x5c, 0x17);
+            this.btnAll.Size = new Size(92, 23);
             this.btnAll.TabIndex = 3;
             this.btnAll.Text = "Select All";
             this.btnAll.Click += new EventHandler(this.btnAll_Click);
-            this.txbPrjCaption.Location = new Point(0x48, 0xc2);
+            this.txbPrjCaption.Location = new Point(72, 194);
             this.txbPrjCaption.Name = "txbPrjCaption";
-            this.txbPrjCaption.Size = new Size(350, 0x15);
+            this.txbPrjCaption.Size = new Size(350, 21);
             this.txbPrjCaption.TabIndex = 2;
             this.txbPrjCaption.Text = "";
             this.label3.AutoSize = true;
-            this.label3.Location = new Point(12, 0xc4);
+            this.label3.Location = new Point(12, 196);
             this.label3.Name = "label3";
-            this.label3.Size = new Size(0x30, 0x11);
+            this.label3.Size = new Size(48, 17);
             this.label3.TabIndex = 1;
             this.label3.Text = "Caption";
             this.clbButtons.Location = new Point(10, 10);
             this.clbButtons.Name = "clbButtons";
-            this.clbButtons.Size = new Size(0x11c, 0xa4);
+            this.clbButtons.Size = new Size(284, 164);
             this.clbButtons.TabIndex = 0;
             this.clbButtons.ItemCheck += new ItemCheckEventHandler(this.clbButtons_ItemCheck);
             this.tabPage2.Controls.Add(this.btnDown);
@@ -307,94 +304,94 @@ namespace ObdaLin.Controls
             this.tabPage2.Controls.Add(this.btnUp);
             this.tabPage2.Controls.Add(this.lsvMenu);
             this.tabPage2.Controls.Add(this.lsbMenu);
-            this.tabPage2.Location = new Point(4, 0x15);
+            this.tabPage2.Location = new Point(4, 21);
             this.tabPage2.Name = "tabPage2";
-            this.tabPage2.Size = new Size(0x1b3, 0xdf);
+            this.tabPage2.Size = new Size(435, 223);
             this.tabPage2.TabIndex = 1;
             this.tabPage2.Text = "OtherMenu";
-            this.btnDown.Location = new Point(0x42, 0x44);
+            this.btnDown.Location = new Point(66, 68);
             this.btnDown.Name = "btnDown";
-            this.btnDown.Size = new Size(0x28, 0x17);
+            this.btnDown.Size = new Size(40, 23);
             this.btnDown.TabIndex = 12;
             this.btnDown.Text = "Down";
             this.btnDown.Click += new EventHandler(this.btnDown_Click);
-            this.txbMnCaption.Location = new Point(0xc0, 0x26);
+            this.txbMnCaption.Location = new Point(192, 38);
             this.txbMnCaption.Name = "txbMnCaption";
-            this.txbMnCaption.Size = new Size(0xec, 0x15);
+            this.txbMnCaption.Size = new Size(236, 21);
             this.txbMnCaption.TabIndex = 11;
             this.txbMnCaption.Text = "";
-            this.txbKey.Location = new Point(0xc0, 8);
+            this.txbKey.Location = new Point(192, 8);
             this.txbKey.Name = "txbKey";
             this.txbKey.TabIndex = 10;
             this.txbKey.Text = "";
             this.chbEnable.Checked = true;
             this.chbEnable.CheckState = CheckState.Checked;
-            this.chbEnable.Location = new Point(0x136, 8);
+            this.chbEnable.Location = new Point(310, 8);
             this.chbEnable.Name = "chbEnable";
-            this.chbEnable.Size = new Size(0x4e, 0x12);
+            this.chbEnable.Size = new Size(78, 18);
             this.chbEnable.TabIndex = 9;
             this.chbEnable.Text = "Enabled";
             this.label2.AutoSize = true;
-            this.label2.Location = new Point(0x8a, 40);
+            this.label2.Location = new Point(138, 40);
             this.label2.Name = "label2";
-            this.label2.Size = new Size(0x30, 0x11);
+            this.label2.Size = new Size(48, 17);
             this.label2.TabIndex = 8;
             this.label2.Text = "Caption";
             this.label1.AutoSize = true;
-            this.label1.Location = new Point(0x8a, 8);
+            this.label1.Location = new Point(138, 8);
             this.label1.Name = "label1";
-            this.label1.Size = new Size(0x17, 0x11);
+            this.label1.Size = new Size(23, 17);
             this.label1.TabIndex = 7;
             this.label1.Text = "Key";
-            this.btnDelete.Location = new Point(320, 0x44);
+            this.btnDelete.Location = new Point(320, 68);
             this.btnDelete.Name = "btnDelete";
             this.btnDelete.TabIndex = 6;
             this.btnDelete.Text = "Delete";
             this.btnDelete.Click += new EventHandler(this.btnDelete_Click);
             this.btnUpdate.ForeColor = SystemColors.ControlText;
-            this.btnUpdate.Location = new Point(0xee, 0x44);
+            this.btnUpdate.Location = new Point(238, 68);
             this.btnUpdate.Name = "btnUpdate";
             this.btnUpdate.TabIndex = 5;
             this.btnUpdate.Text = "Update";
             this.btnUpdate.Click += new EventHandler(this.btnUpdate_Click);
-            this.btnAppend.Location = new Point(0x9c, 0x44);
+            this.btnAppend.Location = new Point(156, 68);
             this.btnAppend.Name = "btnAppend";
             this.btnAppend.TabIndex = 4;
             this.btnAppend.Text = "Append";
             this.btnAppend.Click += new EventHandler(this.btnAppend_Click);
-            this.btnUp.Location = new Point(0x12, 0x44);
+            this.btnUp.Location = new Point(18, 68);
             this.btnUp.Name = "btnUp";
-            this.btnUp.Size = new Size(40, 0x17);
+            this.btnUp.Size = new Size(40, 23);
             this.btnUp.TabIndex = 3;
             this.btnUp.Text = "Up";
             this.btnUp.Click += new EventHandler(this.btnUp_Click);
             this.lsvMenu.FullRowSelect = true;
-            this.lsvMenu.Location = new Point(6, 0x60);
+            this.lsvMenu.Location = new Point(6, 96);
             this.lsvMenu.Name = "lsvMenu";
-            this.lsvMenu.Size = new Size(0x1a8, 0x7a);
+            this.lsvMenu.Size = new Size(424, 122);
             this.lsvMenu.TabIndex = 1;
             this.lsvMenu.SelectedIndexChanged += new EventHandler(this.lsvMenu_SelectedIndexChanged);
             this.lsbMenu.ItemHeight = 12;
             this.lsbMenu.Location = new Point(6, 4);
             this.lsbMenu.Name = "lsbMenu";
-            this.lsbMenu.Size = new Size(120, 0x34);
+            this.lsbMenu.Size = new Size(120, 52);
             this.lsbMenu.TabIndex = 0;
             this.lsbMenu.SelectedIndexChanged += new EventHandler(this.lsbMenu_SelectedIndexChanged);
             this.btnOK.DialogResult = DialogResult.OK;
-            this.btnOK.Location = new Point(290, 0x104);
+            this.btnOK.Location = new Point(290, 260);
             this.btnOK.Name = "btnOK";
             this.btnOK.TabIndex = 1;
             this.btnOK.Text = "OK";
             this.btnOK.Click += new EventHandler(this.btnOK_Click);
             this.btnCancel.DialogResult = DialogResult.Cancel;
-            this.btnCancel.Location = new Point(0x174, 0x104);
+            this.btnCancel.Location = new Point(372, 260);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.TabIndex = 2;
             this.btnCancel.Text = "Cancel";
             base.AcceptButton = this.btnOK;
             this.AutoScaleBaseSize = new Size(6, 14);
             base.CancelButton = this.btnCancel;
-            base.ClientSize = new Size(0x1c6, 0x121);
+            base.ClientSize = new Size(454, 289);
             base.ControlBox = false;
             base.Controls.Add(this.btnCancel);
             base.Controls.Add(this.btnOK);
@@ -417,17 +414,17 @@ namespace ObdaLin.Controls
         /// </summary>
         private void ItemenuMove(int iSp)
         {
-            string num = "";
+            string key = "";
             // With several rows picked, the last one wins.
             foreach (ListViewItem
                 item in this.lsvMenu.SelectedItems)
             {
-                num = item.SubItems[0].Text.ToString();
+                key = item.SubItems[0].Text;
             }
             for (int i = 0; i < this._menu.Count; i++)
             {
                 string[] strArray = ((string) this._menu[i]).Split(new char[] { ',' });
-                if (num == strArray[0])
+                if (key == strArray[0])
                 {
                     if (iSp == 1)
                     {
@@ -476,8 +473,7 @@ namespace ObdaLin.Controls
         {
             // Matching is case-insensitive. Any other name leaves _menu on the list it already
             // holds, and that list is redrawn.
-            string str2 = this.lsbMenu.Text.ToUpper();
-            switch (str2)
+            switch (this.lsbMenu.Text.ToUpper())
             {
                 case menuOther:
                     this._menu = this.almenuOther;
@@ -498,8 +494,8 @@ namespace ObdaLin.Controls
         {
             foreach (ListViewItem item in this.lsvMenu.SelectedItems)
             {
-                this.txbKey.Text = item.SubItems[0].Text.ToString();
-                this.txbMnCaption.Text = item.SubItems[1].Text.ToString();
+                this.txbKey.Text = item.SubItems[0].Text;
+                this.txbMnCaption.Text = item.SubItems[1].Text;
                 // The flag was written as bool.ToString(), so it reads back as "True" or "False".
                 this.chbEnable.Checked = Convert.ToBoolean(item.SubItems[2].Text);
                 this._menuKey = this.txbKey.Text;
