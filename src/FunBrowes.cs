@@ -964,24 +964,24 @@ namespace ObdaLin.Controls
             // and text "Print A". "B,Bad" is dropped because it has two parts. The third part is
             // not used.
             ContextMenu cntMenu = new ContextMenu();
-            string[] aryEmail = strMenu.Split(';');
+            string[] aryMenu = strMenu.Split(';');
             string[] arySub;
-            FunMenuItem item1 ;
-            foreach (string strTmp in aryEmail)
+            FunMenuItem menuItem ;
+            foreach (string strTmp in aryMenu)
             {
                 arySub = strTmp.Split(',');
                 if (arySub.Length == 3)
                 {
                     // Items take the toolbar's current face style when the menu is built. Later
                     // FaceStyle changes do not reach them.
-                    item1 = new FunMenuItem(this._FaceStyle);
+                    menuItem = new FunMenuItem(this._FaceStyle);
                     // FunMenuType decides which Menu*Click event a click raises. It must be one of
                     // the MENU* constants.
-                    item1.FunMenuType = menuType;
-                    item1.FunMenuKey = arySub[0];
-                    item1.Text = arySub[1];
-                    item1.Click += new System.EventHandler(this.menuItem_Click);
-                    cntMenu.MenuItems.Add(item1);
+                    menuItem.FunMenuType = menuType;
+                    menuItem.FunMenuKey = arySub[0];
+                    menuItem.Text = arySub[1];
+                    menuItem.Click += new System.EventHandler(this.menuItem_Click);
+                    cntMenu.MenuItems.Add(menuItem);
                 }
             }
             return cntMenu;

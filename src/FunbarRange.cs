@@ -125,7 +125,7 @@ namespace ObdaLin.Controls
         /// <returns></returns>
         private ArrayList GetMenuStr(string menuStr)
         {
-            ArrayList menms = new ArrayList();
+            ArrayList menus = new ArrayList();
             // A null string (a default-constructed value) or an unknown menu letter in
             // GetMenuArray yields an empty list.
             string[] strArray = (menuStr ?? "").Split(';');
@@ -135,10 +135,10 @@ namespace ObdaLin.Controls
                 // "A;;B;" gives two items.
                 if (strArray[i].Length > 0)
                 {
-                    menms.Add(strArray[i]);
+                    menus.Add(strArray[i]);
                 }
             }
-            return menms;
+            return menus;
         }
 
         /// <summary>
@@ -184,10 +184,10 @@ namespace ObdaLin.Controls
                     {
                         // Every entry must be a string; a null entry throws when its Length is
                         // read.
-                        string str1 = (string)menuList[i];
-                        if (str1.Length > 0)
+                        string menu = (string)menuList[i];
+                        if (menu.Length > 0)
                         {
-                            _menuOtherStr += str1 + ';';
+                            _menuOtherStr += menu + ';';
                         }
                     }
                     break;
@@ -196,10 +196,10 @@ namespace ObdaLin.Controls
                     _menuPrintStr = "";
                     for (int j = 0; j < menuList.Count; j++)
                     {
-                        string str2 = (string)menuList[j];
-                        if (str2.Length > 0)
+                        string menu = (string)menuList[j];
+                        if (menu.Length > 0)
                         {
-                            _menuPrintStr += str2 + ';';
+                            _menuPrintStr += menu + ';';
                         }
                     }
                     break;
@@ -208,10 +208,10 @@ namespace ObdaLin.Controls
                     _menuQueryStr = "";
                     for (int k = 0; k < menuList.Count; k++)
                     {
-                        string str3 = (string)menuList[k];
-                        if (str3.Length > 0)
+                        string menu = (string)menuList[k];
+                        if (menu.Length > 0)
                         {
-                            _menuQueryStr += str3 + ';';
+                            _menuQueryStr += menu + ';';
                         }
                     }
                     break;
