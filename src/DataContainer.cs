@@ -663,7 +663,7 @@ namespace ObdaLin.Controls
 			// applies.
 			if(_ExchTable.DataTable.Columns.IndexOf("wk_sure")>-1)
 			{
-				if(_ExchTable.DataTable.Rows[(int)_ExchTable.Position]["wk_sure"].ToString().ToUpper()=="Y")
+				if(_ExchTable.DataTable.Rows[_ExchTable.Position]["wk_sure"].ToString().ToUpper()=="Y")
 				{
 					System.Windows.Forms.MessageBox.Show("资料已确认,不得异动!!","修改");
 					this.SetButtonCommand();
@@ -675,7 +675,7 @@ namespace ObdaLin.Controls
 			{
 				_SelectBoxIndex = -1;
 
-				_ExchTable.DataTable.Rows[(int)_ExchTable.Position].BeginEdit();
+				_ExchTable.DataTable.Rows[_ExchTable.Position].BeginEdit();
 
 				DataEditMode = ObdaLin.Framework.tagEditMode.Edit;
 
@@ -744,7 +744,7 @@ namespace ObdaLin.Controls
 							// reads and writes this copy instead of the current position, so
 							// SaveRow handlers can still see the deleted record's values.
 							this._DataRow=_ExchTable.DataTable.NewRow();
-							this._DataRow.ItemArray=_ExchTable.DataTable.Rows[(int)_ExchTable.Position].ItemArray;						
+							this._DataRow.ItemArray=_ExchTable.DataTable.Rows[_ExchTable.Position].ItemArray;						
 							_ExchTable.DataTable.Rows[_ExchTable.Position].Delete();
 							// DataSave accepts the deletion at once and, in single mode, moves
 							// back one record. SaveRow is not raised here; it is raised only from
@@ -939,7 +939,7 @@ namespace ObdaLin.Controls
 
 			dt = ExchTable.DataTable.Clone();
 			dr = dt.NewRow();
-			dr.ItemArray=_ExchTable.DataTable.Rows[(int)_ExchTable.Position].ItemArray;
+			dr.ItemArray=_ExchTable.DataTable.Rows[_ExchTable.Position].ItemArray;
 			dt.Rows.Add(dr);
 			exchTable = new ExchTable();
 			exchTable.DataTable = dt;

@@ -1152,7 +1152,7 @@ namespace ObdaLin.Controls
 			System.Diagnostics.Debug.WriteLine(keyData.ToString()) ;
 			if ((msg.Msg == WM_KEYDOWN) ||(msg.Msg == WM_SYSKEYDOWN))
 			{
-				switch ((System.Windows.Forms.Keys)(int)keyData) 
+				switch (keyData) 
 				{
 					case System.Windows.Forms.Keys.Escape :
 						// Escape sets m_IsCancel so that a Validating raised while the container
