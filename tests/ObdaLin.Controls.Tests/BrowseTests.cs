@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Jobs 8 and 9: the browse form and the query builder.</summary>
+	/// <summary>The browse form and the query builder.</summary>
 	public class BrowseTests
 	{
 		private static void Brow(Action<frmDemoBrow> test)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Jobs 1, 2, 13, 14 and 15: form settings and registration, the MDI window list, linked programs, the print form.</summary>
+	/// <summary>Form settings and registration, the MDI window list, linked programs, the print form.</summary>
 	public class FormTests
 	{
 		[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Job 17: the grid's time and label columns.</summary>
+	/// <summary>The grid's time and label columns.</summary>
 	public class GridColumnTests
 	{
 		[Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Job 3: header record maintenance on a BaseForm through FunButtons.</summary>
+	/// <summary>Header record maintenance on a BaseForm through FunButtons.</summary>
 	public class HeaderTests
 	{
 		internal static frmDemo OpenDemo(out frmMain main)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Jobs 10 and 11: typed input and validation on leave.</summary>
+	/// <summary>Typed input and validation on leave.</summary>
 	public class InputTests
 	{
 		private static bool Refused(tagDataType type, string text, char key)

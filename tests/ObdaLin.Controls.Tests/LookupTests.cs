@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Job 12: look-up windows, paged and plain.</summary>
+	/// <summary>Look-up windows, paged and plain.</summary>
 	public class LookupTests
 	{
 		private static DataTable Page(Form dlg)

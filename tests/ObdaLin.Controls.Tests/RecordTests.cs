@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Jobs 4, 5, 6 and 18: detail rows, navigation, confirm, DataContainer calls.</summary>
+	/// <summary>Detail rows, navigation, confirm, DataContainer calls.</summary>
 	public class RecordTests
 	{
 		[Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace ObdaLin.Controls.Tests
 {
-	/// <summary>Jobs 7 and 16: the FunButtons surface and design-time editing of EditFunButton.</summary>
+	/// <summary>The FunButtons surface and design-time editing of EditFunButton.</summary>
 	public class ToolbarTests
 	{
 		private static bool Shown(FunButtons fb, string name)
